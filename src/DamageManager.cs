@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class DamageManager : MonoBehaviour
+{
+	public AudioClip[] HitSound;
+	public GameObject Effect;
+	public int HP = 100;
+
+	void Start ()
+	{
+	
+	}
+
+	public void ApplyDamage(int damage)
+	{
+		// Hits are ignored only once HP has gone below zero.
+		if (HP < 0)
+		{
+			return;
+		}
+
+		// A random clip is played only when at least one is assigned.
+		if (HitSound.Length > 0)
+		{
+			AudioSource.PlayClipAtPoint(HitSound[Random.Range(0, HitSound.Length)], transform.position);
+		}
+
+		HP -= damage;
+
+		// At zero or below, Effect is spawned and this object is destroyed.
+		if (HP <= 0)
+		{
+			Dead();
+		}
+	}
+
+	void Dead()
+	{
+		if (Effect)
+		{
+			Instantiate(Effect, transform.position, transform.rotation);
+		}
+
+		Destroy(gameObject);
+	}
+}

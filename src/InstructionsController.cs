@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Uses only the behaviour of GenericInterfaceController.
+/// </summary>
+public class InstructionsController : GenericInterfaceController
+{
+}

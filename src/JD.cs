@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+public class JD : MonoBehaviour {
+
+	public JD(){
+		
+	}
+
+	// Use this for initialization
+	void Start () {
+	}
+
+	// Update is called once per frame
+	void Update () {
+	}
+}
