@@ -168,6 +168,11 @@ public class Billing : MonoBehaviour {
 				if (pay != 0 )
 				{
 					Debug.Log("购买失败");
+					// A refused revive loses the car for good.
+					if (billingInd == 13)
+					{
+						GameObject.Find ("MainCar" + GameManager.Instance.GetGameStatus().savedProperties.currentCar).GetComponent<GenericCar>().Dead();
+					}
 					return;
 				}
 				

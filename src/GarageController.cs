@@ -71,6 +71,7 @@ public class GarageController : GenericInterfaceController
 
 		InitializeThreeStateButtons();
 		InitializeLabels();
+		Rate(ScreenNames.Garage);
 
 		// Counts coins held plus coins spent, so spending does not lower the total checked for the
 		// achievement.

@@ -58,8 +58,9 @@ public class SettingsPopup : GenericPopup
 				TextManager.currentLanguage = SuportedLanguages.EN;
 			}
 
-			// Arabic is skipped on API level 14 or lower.
-			if(DeviceChecking.getAPIFromString(SystemInfo.operatingSystem)<=14 && TextManager.currentLanguage == SuportedLanguages.AR )
+			// Arabic is skipped on Android API level 14 or lower; -1 means the system names no API level.
+			int apiLevel = DeviceChecking.getAPIFromString(SystemInfo.operatingSystem);
+			if(apiLevel >= 0 && apiLevel<=14 && TextManager.currentLanguage == SuportedLanguages.AR )
 			{
 				TextManager.currentLanguage = SuportedLanguages.EN;
 			}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Gives the text of a key in the current language.
+/// </summary>
+public interface IMultilanguage
+{
+	string GetText (string key);
+}
