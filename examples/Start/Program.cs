@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game in a terminal: it runs from the splash to the title screen and shows it, then
+/// reads commands from standard input until it ends.
+/// </summary>
+public static class Program
+{
+	private const string help = "Commands: tap NAME | hold KEY | release KEY | wait SECONDS | show | quit";
+
+	public static void Main (string[] args)
+	{
+		Play.Boot ();
+		Play.Wait (3f);
+		Console.Write (Play.Show ());
+		Console.WriteLine (help);
+		string line;
+		while (!Host.quit && (line = Console.ReadLine ()) != null) {
+			string[] words = line.Trim ().Split (new[] { ' ' }, 2);
+			string argument = words.Length > 1 ? words [1].Trim () : string.Empty;
+			switch (words [0]) {
+			case "tap":
+				Console.WriteLine (Play.Tap (argument) ? "tapped " + argument : "no active button " + argument);
+				break;
+			case "hold":
+				Play.Hold ((KeyCode)Enum.Parse (typeof(KeyCode), argument));
+				break;
+			case "release":
+				Play.Release ((KeyCode)Enum.Parse (typeof(KeyCode), argument));
+				break;
+			case "wait":
+				Play.Wait (float.Parse (argument));
+				break;
+			case "show":
+				Console.Write (Play.Show ());
+				break;
+			case "quit":
+				return;
+			case "":
+				break;
+			default:
+				Console.WriteLine (help);
+				break;
+			}
+		}
+		if (Host.quit)
+			Console.WriteLine ("The game quit.");
+	}
+}
