@@ -14,6 +14,10 @@ public class AssetsLoaderManager : MonoBehaviour, ILoader
 
 	public void LoadNewScene (SceneNames scene, bool showLoading, LoadingDirection direction, string graphicsName)
 	{
+		// The shop's Back returns to the scene it was opened from.
+		if (scene == SceneNames.Shop) {
+			ShopController.lastScreen = (SceneNames)Enum.Parse (typeof(SceneNames), Application.loadedLevelName);
+		}
 		StartCoroutine (LoadScene (scene, showLoading, graphicsName));
 	}
 

@@ -168,8 +168,8 @@ public class Billing : MonoBehaviour {
 				if (pay != 0 )
 				{
 					Debug.Log("购买失败");
-					// A refused revive loses the car for good.
-					if (billingInd == 13)
+					// A refused revive loses the car for good, unless a video revived it meanwhile.
+					if (billingInd == 13 && LevelController.carDead)
 					{
 						GameObject.Find ("MainCar" + GameManager.Instance.GetGameStatus().savedProperties.currentCar).GetComponent<GenericCar>().Dead();
 					}

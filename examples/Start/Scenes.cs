@@ -58,6 +58,7 @@ public static class Scenes
 		Popup<TutorialTiltPopup> (PopupNames.TutorialTilt_Popup, "CloseTutorialTilt_Popup");
 		Popup<TutorialStarsPopup> (PopupNames.TutorialStars_Popup, "CloseTutorialStars_Popup", "VideoStars_Popup").gameobject = Find ("VideoStars_Popup");
 		Popup<ZhuanPanPopup> (PopupNames.ZhuanPan_Popup, "zhizhen", "CloseButton_SettingsPopup").csText = Ui ("csText", current, typeof(Text));
+		Trip (current);
 
 		InGameLevelCompletedPopUp completed = Popup<InGameLevelCompletedPopUp> (PopupNames.LevelCompleted_Popup, "_LevelCompletedPopup");
 		completed.nextLevelButton = Find ("Continue_LevelCompletedPopup").GetComponent<Button> ();
@@ -78,11 +79,7 @@ public static class Scenes
 	private static void Splash ()
 	{
 		GameObject holder = new GameObject ("ScriptsHolder", typeof(GameManager), typeof(Billing), typeof(DeviceChecking));
-		GameObject trip = Ui ("TripCanvas", null, typeof(Trip));
-		trip.transform.SetParent (holder.transform, false);
-		trip.transform.position = new Vector3 (640, 700, 0);
-		Fill (trip.GetComponent<Trip> ());
-		trip.SetActive (false);
+		Trip (holder.transform);
 
 		PayCanvas pay = Ui ("PayCanvas", null, typeof(CanvasGroup), typeof(PayCanvas)).GetComponent<PayCanvas> ();
 		pay.bg = Images (7, pay.transform);
@@ -100,6 +97,7 @@ public static class Scenes
 		Buttons (title.transform, "_TitleScreen");
 		Buttons (title.transform, "TeHui", "XianShi", "ManJi", "YouBa", "TuHao", "fenlibao", "JinBiPack", "XinShouPack", "ShouChongPack", "zhuanpan", "gengduojinbi", "AboutGames_TitleScreen");
 		Ui ("PnText", title.transform, typeof(Text));
+		Trip (title.transform);
 		title.labels = new[] { Label ("PlayButton_TitleScreen") };
 		title.zhuanPanBtn = Find ("zhuanpan");
 		title.moreConisBtn = Find ("gengduojinbi");
@@ -116,7 +114,7 @@ public static class Scenes
 		select.levels = new Transform[3];
 		for (int w = 0; w < 3; w++) {
 			GameObject world = Button ("World" + (w + 1), select.worlds);
-			Ui ("Stars", world.transform, typeof(Text));
+			Ui ("WorldStars" + (w + 1), world.transform, typeof(Text));
 			select.levels [w] = Ui ("Levels" + (w + 1), select.transform).transform;
 			for (int i = 1; i <= 10; i++) {
 				GameObject level = Button ("Level" + i, select.levels [w]);
@@ -219,6 +217,7 @@ public static class Scenes
 		target.transform.SetParent (obstacle.transform, true);
 		GameObject pieces = new GameObject ("ExplosionPieces");
 		pieces.transform.SetParent (obstacle.transform, false);
+		pieces.transform.position = new Vector3 (0, 4, 20);
 		for (int i = 0; i < 2; i++)
 			Body ("Piece" + i, new Vector3 (i * 2 - 1, 4, 20), Vector3.one, false).transform.SetParent (pieces.transform, true);
 		TriggerData data = obstacle.GetComponent<TriggerData> ();
@@ -340,6 +339,16 @@ public static class Scenes
 		return button;
 	}
 
+	/// <summary>
+	/// The toast, hidden until it shows a message.
+	/// </summary>
+	private static void Trip (Transform parent)
+	{
+		GameObject trip = Ui ("TripCanvas", parent, typeof(Trip));
+		Fill (trip.GetComponent<Trip> ());
+		trip.SetActive (false);
+	}
+
 	private static BannerController Banner (Transform screen)
 	{
 		BannerController banner = Ui ("Banner", screen, typeof(BannerController)).GetComponent<BannerController> ();
@@ -441,7 +450,7 @@ public static class Scenes
 
 /// <summary>
 /// What the scenes' animations did: after its length it puts its Animator in a state, or sends an
-/// animation event to the object's scripts.
+/// animation event to the object's scripts. Like UI animations, it runs on unscaled time.
 /// </summary>
 public class AnimationPlayer : MonoBehaviour
 {
@@ -462,7 +471,7 @@ public class AnimationPlayer : MonoBehaviour
 	{
 		if (played >= length)
 			return;
-		played += Time.deltaTime;
+		played += Time.unscaledDeltaTime;
 		if (played < length)
 			return;
 		if (state != null)
