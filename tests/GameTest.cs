@@ -43,18 +43,20 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// From the title screen into a level: its garage, then the level after its countdown.
+	/// From the title screen into a level: its garage, then the level after its countdown. The
+	/// world shown is the one of the saved car.
 	/// </summary>
 	protected static void StartLevel (int level, Action<SavedProperties> setup = null)
 	{
 		Start (saved => {
 			saved.storyWasShowed = true;
 			saved.levelsDone = level - 1;
+			saved.rated = true;
 			if (setup != null)
 				setup (saved);
 		});
 		Tap ("PlayButton_TitleScreen");
-		Tap ("Level" + level);
+		Tap ("Level" + ((level - 1) % 10 + 1));
 		Tap ("Play_Garage");
 		Play.Wait (3.5f);
 	}
