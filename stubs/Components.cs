@@ -73,13 +73,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		private bool playing;
-
-		public bool isPlaying { get { return playing; } }
-
 		public void Play ()
 		{
-			playing = true;
 		}
 	}
 
@@ -94,11 +89,8 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		private readonly Vector3[] positions = new Vector3[2];
-
 		public void SetPosition (int index, Vector3 position)
 		{
-			positions [index] = position;
 		}
 	}
 

@@ -78,7 +78,7 @@ namespace UnityEngine
 
 	public static class LayerMask
 	{
-		private static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "DynamicObjects", "T4MObj" };
+		private static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "DynamicObjects", "T4MObj", "TM4OBJ" };
 
 		public static int NameToLayer (string layerName)
 		{

@@ -18,11 +18,6 @@ namespace UnityEngine
 		{
 			this.alpha = alpha;
 		}
-
-		public float GetAlpha ()
-		{
-			return alpha;
-		}
 	}
 }
 

@@ -242,7 +242,6 @@ namespace UnityEngine
 		}
 
 		public Vector2 size { get { return new Vector2 (width, height); } }
-		public Vector2 center { get { return new Vector2 (x + width / 2, y + height / 2); } }
 
 		public bool Contains (Vector2 point)
 		{
