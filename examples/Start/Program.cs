@@ -19,18 +19,26 @@ public static class Program
 		while (!Host.quit && (line = Console.ReadLine ()) != null) {
 			string[] words = line.Trim ().Split (new[] { ' ' }, 2);
 			string argument = words.Length > 1 ? words [1].Trim () : string.Empty;
+			KeyCode key;
+			float seconds;
 			switch (words [0]) {
 			case "tap":
 				Console.WriteLine (Play.Tap (argument) ? "tapped " + argument : "no active button " + argument);
 				break;
 			case "hold":
-				Play.Hold ((KeyCode)Enum.Parse (typeof(KeyCode), argument));
-				break;
 			case "release":
-				Play.Release ((KeyCode)Enum.Parse (typeof(KeyCode), argument));
+				if (!Enum.TryParse (argument, out key))
+					Console.WriteLine ("keys: " + string.Join (", ", Enum.GetNames (typeof(KeyCode))));
+				else if (words [0] == "hold")
+					Play.Hold (key);
+				else
+					Play.Release (key);
 				break;
 			case "wait":
-				Play.Wait (float.Parse (argument));
+				if (float.TryParse (argument, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+					Play.Wait (seconds);
+				else
+					Console.WriteLine (help);
 				break;
 			case "show":
 				Console.Write (Play.Show ());
