@@ -53,6 +53,21 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void Second_fire_needs_weapon_level_2 ()
+	{
+		StartLevel (2, s => s.currentWeapon [0] = 1);
+		Assert.False (Button ("SecondFireButton_InGameInterface").interactable);
+		Play.Hold (KeyCode.LeftAlt);
+		Play.Wait (3f);
+		Assert.Equal (20, GameObject.Find ("Trigger").GetComponent<TriggerEvent> ().objectLife);
+
+		StartLevel (2, s => s.currentWeapon [0] = 2);
+		Play.Hold (KeyCode.LeftAlt);
+		Play.Wait (3f);
+		Assert.True (GameObject.Find ("Trigger").GetComponent<TriggerEvent> ().objectLife < 20);
+	}
+
+	[Fact]
 	public void A_world_opens_with_30_stars_in_the_one_before_or_when_bought ()
 	{
 		Start (s => {

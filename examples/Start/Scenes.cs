@@ -204,6 +204,7 @@ public static class Scenes
 		WheelCar wheelCar = car.GetComponent<WheelCar> ();
 		wheelCar.gunMuzzle = new GameObject ("GunMuzzle").transform;
 		wheelCar.gunMuzzle.SetParent (car.transform, false);
+		wheelCar.gunMuzzle.localPosition = new Vector3 (0, 0, 0.6f);
 		wheelCar.gunMuzzle.localRotation = Quaternion.Euler (90, 0, 0);
 
 		if (GameManager.Instance.GetGameStatus ().savedProperties.currentLevel == 1) {
