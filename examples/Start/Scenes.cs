@@ -110,7 +110,7 @@ public static class Scenes
 		Banner (select.transform);
 		select.locker = Ui ("Locker", select.transform, typeof(WorldLocker)).GetComponent<WorldLocker> ();
 		Fill (select.locker);
-		select.worlds = Ui ("Worlds", select.transform, typeof(Image)).transform;
+		select.worlds = Ui ("Worlds", select.transform).transform;
 		select.levels = new Transform[3];
 		for (int w = 0; w < 3; w++) {
 			GameObject world = Button ("World" + (w + 1), select.worlds);
