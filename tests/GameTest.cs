@@ -61,6 +61,16 @@ public abstract class GameTest : IDisposable
 		Play.Wait (3.5f);
 	}
 
+	/// <summary>
+	/// Holds the accelerator that long: 10 s reach the finish, 2.5 s the obstacle.
+	/// </summary>
+	protected static void Drive (float seconds)
+	{
+		Play.Hold (KeyCode.UpArrow);
+		Play.Wait (seconds);
+		Play.Release (KeyCode.UpArrow);
+	}
+
 	protected static SavedProperties Saved { get { return GameManager.Instance.GetGameStatus ().savedProperties; } }
 
 	/// <summary>

@@ -272,8 +272,7 @@ public class JobTests : GameTest
 			s.gasPointsOwned = 4;
 			s.coins = 0;
 		});
-		Play.Hold (KeyCode.UpArrow);
-		Play.Wait (10f);
+		Drive (10f);
 		Assert.Contains ("LevelCompleted_Popup", Popups ());
 		SavedProperties stored = Stored;
 		Assert.Equal (3, stored.starsOnEachLevel [1]);
@@ -290,9 +289,7 @@ public class JobTests : GameTest
 	{
 		StartLevel (2);
 		LevelController.carLife = 5;
-		Play.Hold (KeyCode.UpArrow);
-		Play.Wait (2.5f);
-		Play.Release (KeyCode.UpArrow);
+		Drive (2.5f);
 		Assert.Contains ("LevelFailed_Popup", Popups ());
 		Assert.True (LevelController.carDead);
 		Assert.True (Active ("Explosion_Fire(Clone)"));
@@ -392,8 +389,7 @@ public class JobTests : GameTest
 		Assert.Empty (Popups ());
 
 		Billing.billing.showAD (7);
-		Play.Hold (KeyCode.UpArrow);
-		Play.Wait (10f);
+		Drive (10f);
 		Assert.Equal (4, Stored.starsOnEachLevel [1]);
 	}
 

@@ -157,9 +157,7 @@ public class RuleTests : GameTest
 		StartLevel (2);
 		Saved.gasPointsOwned = 0;
 		LevelController.carLife = 5;
-		Play.Hold (KeyCode.UpArrow);
-		Play.Wait (2.5f);
-		Play.Release (KeyCode.UpArrow);
+		Drive (2.5f);
 		Assert.False (Button ("RetryButton_LevelFailed").interactable);
 		Tap ("RetryButton_LevelFailed");
 		Assert.Contains ("LevelFailed_Popup", Popups ());
@@ -194,9 +192,7 @@ public class RuleTests : GameTest
 	public void Every_tenth_level_moves_to_the_next_car_and_past_level_30_the_game_is_completed ()
 	{
 		StartLevel (10, s => s.currentArmor [0] = 2);
-		Play.Hold (KeyCode.UpArrow);
-		Play.Wait (10f);
-		Play.Release (KeyCode.UpArrow);
+		Drive (10f);
 		Tap ("Continue_LevelCompletedPopup");
 		Assert.Equal ("LevelSelect", Scene);
 		Assert.Equal (1, Saved.currentCar);
@@ -206,9 +202,7 @@ public class RuleTests : GameTest
 			s.currentCar = 2;
 			s.world3Unlocked = true;
 		});
-		Play.Hold (KeyCode.UpArrow);
-		Play.Wait (10f);
-		Play.Release (KeyCode.UpArrow);
+		Drive (10f);
 		Tap ("Continue_LevelCompletedPopup");
 		Assert.Contains ("GameCompleted_Popup", Popups ());
 		Tap ("MenuButton_GameCompletedPopup");
