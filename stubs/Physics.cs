@@ -64,7 +64,6 @@ namespace UnityEngine
 		public bool isKinematic;
 		public bool useGravity = true;
 		public bool detectCollisions = true;
-		public float mass = 1;
 
 		public void AddExplosionForce (float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
 		{
@@ -72,7 +71,7 @@ namespace UnityEngine
 			float distance = Vector3.Distance (transform.position, explosionPosition);
 			if (isKinematic || distance > explosionRadius)
 				return;
-			velocity += away.normalized * (explosionForce * (1 - distance / explosionRadius) / mass * Time.fixedDeltaTime);
+			velocity += away.normalized * (explosionForce * (1 - distance / explosionRadius) * Time.fixedDeltaTime);
 		}
 	}
 

@@ -27,11 +27,6 @@ namespace UnityEngine
 		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
-
-		public override string ToString ()
-		{
-			return string.Format ("({0:F1}, {1:F1})", x, y);
-		}
 	}
 
 	public struct Vector3
@@ -85,11 +80,6 @@ namespace UnityEngine
 
 		public override bool Equals (object other) { return other is Vector3 && this == (Vector3)other; }
 		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () << 2 ^ z.GetHashCode () >> 2; }
-
-		public override string ToString ()
-		{
-			return string.Format ("({0:F1}, {1:F1}, {2:F1})", x, y, z);
-		}
 	}
 
 	public struct Quaternion
