@@ -78,8 +78,10 @@ public class PayCanvas : MonoBehaviour {
     public void setPayCanvasShow(int _id)
     {
         Debug.Log (_id + ">>>>>>>>>>>>>>>");
-        // The id is stored here so that buy() can charge this same item later.
+        // The id is stored here so that buy() can charge this same item later, and in billingInd
+        // so that a cancel reports this item.
         payID = _id;
+        Billing.billingInd = _id;
 
         if (Billing.uopen){
             // The slot index is _id-5, so ids 5 to 11 map to slots 0 to 6.

@@ -1,10 +1,19 @@
 // Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.EventSystems): Text, Image,
 // Button, CanvasGroup and CanvasRenderer hold their state and draw nothing; the EventSystem's raycast
-// finds the UI objects whose RectTransform holds a screen point, topmost first.
+// finds the UI objects whose RectTransform holds a screen point, topmost first (a root Canvas of
+// higher sortingOrder over the others), and a tap released over an interactable button invokes its
+// onClick.
 using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
+	public class Canvas : Behaviour
+	{
+		public int sortingOrder;
+	}
+
 	public class CanvasGroup : Component
 	{
 		public bool interactable = true;
@@ -59,6 +68,7 @@ namespace UnityEngine.UI
 	public class Button : MonoBehaviour
 	{
 		public bool interactable = true;
+		public UnityEvent onClick = new UnityEvent ();
 		public SpriteState spriteState;
 
 		public Image image { get { return GetComponent<Image> (); } }
@@ -101,13 +111,29 @@ namespace UnityEngine.EventSystems
 			current = this;
 		}
 
+		private void Update ()
+		{
+			if (!Input.GetMouseButtonUp (0))
+				return;
+			List<RaycastResult> hits = new List<RaycastResult> ();
+			RaycastAll (new PointerEventData (this) { position = Input.mousePosition }, hits);
+			for (Transform t = hits.Count > 0 ? hits [0].gameObject.transform : null; t != null; t = t.parent) {
+				UI.Button button = t.GetComponent<UI.Button> ();
+				if (button != null) {
+					if (button.IsInteractable ())
+						button.onClick.Invoke ();
+					return;
+				}
+			}
+		}
+
 		/// <summary>Every active UI object with a graphic whose rectangle holds the point, topmost first.</summary>
 		public void RaycastAll (PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
 			List<RaycastResult> hits = new List<RaycastResult> ();
-			foreach (GameObject go in Host.SceneObjects ())
-				if (go.transform.parent == null)
-					Collect (go.transform, eventData.position, hits);
+			IEnumerable<GameObject> roots = Host.SceneObjects ().Where (go => go.transform.parent == null);
+			foreach (GameObject go in roots.OrderBy (go => go.GetComponent<Canvas> () ? go.GetComponent<Canvas> ().sortingOrder : 0))
+				Collect (go.transform, eventData.position, hits);
 			hits.Reverse ();
 			raycastResults.AddRange (hits);
 		}
@@ -122,6 +148,27 @@ namespace UnityEngine.EventSystems
 				hits.Add (new RaycastResult { gameObject = t.gameObject });
 			foreach (Transform child in t)
 				Collect (child, point, hits);
+		}
+	}
+}
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction ();
+
+	public class UnityEvent
+	{
+		private UnityAction calls;
+
+		public void AddListener (UnityAction call)
+		{
+			calls += call;
+		}
+
+		public void Invoke ()
+		{
+			if (calls != null)
+				calls ();
 		}
 	}
 }

@@ -115,7 +115,7 @@ public abstract class GameTest : IDisposable
 		return GameObject.Find (name).GetComponent<Button> ();
 	}
 
-	protected static GameObject Car { get { return GameObject.Find ("MainCar0"); } }
+	protected static GameObject Car { get { return GameObject.Find ("MainCar" + Saved.currentCar); } }
 
 	protected static string Today { get { return DateTime.Now.Year + "" + DateTime.Now.Month + "" + DateTime.Now.Day; } }
 

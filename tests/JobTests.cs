@@ -298,10 +298,8 @@ public class JobTests : GameTest
 		Assert.Empty (Popups ());
 
 		Play.Wait (3.5f);
-		GameObject death = new GameObject ("Death", typeof(BoxCollider));
-		death.tag = "Death";
-		death.GetComponent<BoxCollider> ().isTrigger = true;
-		Play.Wait (0.5f);
+		Play.Hold (KeyCode.DownArrow);
+		Play.Wait (3f);
 		Assert.Contains ("LevelFailed_Popup", Popups ());
 	}
 
@@ -379,12 +377,20 @@ public class JobTests : GameTest
 		Assert.Equal (5, Stored.gasPointsOwned);
 		Assert.Empty (Popups ());
 
+		// As on a device whose SDK answers flag 14 false, a lost car opens the pay dialog.
+		Billing.billing.yxjm = false;
 		Tap ("Play_Garage");
 		Play.Wait (3.5f);
 		LevelController.carLife = 1;
 		Car.GetComponent<GenericCar> ().ApplyDamage (5);
-		PayCanvas.payCanvas.shiPinFuHuo ();
-		Play.Wait (0.5f);
+		Tap ("quxiao");
+		Assert.Contains ("LevelFailed_Popup", Popups ());
+
+		Tap ("RetryButton_LevelFailed");
+		Play.Wait (3.5f);
+		LevelController.carLife = 1;
+		Car.GetComponent<GenericCar> ().ApplyDamage (5);
+		Tap ("shiPinFuHuo");
 		Assert.Equal (100f, LevelController.carLife);
 		Assert.Empty (Popups ());
 

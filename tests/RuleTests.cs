@@ -62,9 +62,13 @@ public class RuleTests : GameTest
 		Assert.Equal (20, GameObject.Find ("Trigger").GetComponent<TriggerEvent> ().objectLife);
 
 		StartLevel (2, s => s.currentWeapon [0] = 2);
+		// With the launchers gone, only the car's own shots could hurt it, and they don't.
+		UnityEngine.Object.Destroy (GameObject.Find ("RocketLauncher"));
+		UnityEngine.Object.Destroy (GameObject.Find ("MortarLauncher"));
 		Play.Hold (KeyCode.LeftAlt);
 		Play.Wait (3f);
 		Assert.True (GameObject.Find ("Trigger").GetComponent<TriggerEvent> ().objectLife < 20);
+		Assert.Equal (100f, LevelController.carLife);
 	}
 
 	[Fact]
@@ -191,11 +195,22 @@ public class RuleTests : GameTest
 	[Fact]
 	public void Every_tenth_level_moves_to_the_next_car_and_past_level_30_the_game_is_completed ()
 	{
-		StartLevel (10, s => s.currentArmor [0] = 2);
+		StartLevel (10, s => {
+			s.currentArmor [0] = 2;
+			s.world2Unlocked = true;
+		});
 		Drive (10f);
 		Tap ("Continue_LevelCompletedPopup");
 		Assert.Equal ("LevelSelect", Scene);
 		Assert.Equal (1, Saved.currentCar);
+		// Level 11 is played with the second car and pays its coins.
+		int coins = Saved.coins;
+		Tap ("Level1");
+		Tap ("Play_Garage");
+		Play.Wait (3.5f);
+		Drive (10f);
+		Assert.Equal (coins + 500, Stored.coins);
+		Assert.Equal (1, Stored.currentCar);
 
 		StartLevel (30, s => {
 			s.currentArmor [2] = 2;

@@ -1,9 +1,11 @@
 using System;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
 /// Starts the game in a terminal: it runs from the splash to the title screen and shows it, then
-/// reads commands from standard input until it ends.
+/// reads commands from standard input until it ends. The game's log goes to Player.log beside the
+/// program, as the engine's player log.
 /// </summary>
 public static class Program
 {
@@ -11,6 +13,7 @@ public static class Program
 
 	public static void Main (string[] args)
 	{
+		Host.log = new StreamWriter (Path.Combine (AppContext.BaseDirectory, "Player.log")) { AutoFlush = true };
 		Play.Boot ();
 		Play.Wait (3f);
 		Console.Write (Play.Show ());

@@ -60,9 +60,9 @@ public static class Scenes
 		Popup<ZhuanPanPopup> (PopupNames.ZhuanPan_Popup, "zhizhen", "CloseButton_SettingsPopup").csText = Ui ("csText", current, typeof(Text));
 		Trip (current);
 
-		InGameLevelCompletedPopUp completed = Popup<InGameLevelCompletedPopUp> (PopupNames.LevelCompleted_Popup, "_LevelCompletedPopup");
-		completed.nextLevelButton = Find ("Continue_LevelCompletedPopup").GetComponent<Button> ();
-		completed.nextLevelLabel = Label ("Continue_LevelCompletedPopup");
+		InGameLevelCompletedPopUp completed = Popup<InGameLevelCompletedPopUp> (PopupNames.LevelCompleted_Popup, "LevelSelect_LevelCompletedPopup", "Garage_LevelCompletedPopup");
+		completed.nextLevelButton = Find ("LevelSelect_LevelCompletedPopup").GetComponent<Button> ();
+		completed.nextLevelLabel = Label ("LevelSelect_LevelCompletedPopup");
 		completed.menuLabel = Label ("Garage_LevelCompletedPopup");
 		completed.starsGo = new[] { Ui ("Star1", current, typeof(Image)), Ui ("Star2", current, typeof(Image)), Ui ("Star3", current, typeof(Image)) };
 
@@ -74,16 +74,29 @@ public static class Scenes
 
 	/// <summary>
 	/// The first scene: the persistent ScriptsHolder with GameManager, Billing, the device check and
-	/// the TripCanvas toast, the pay dialog, and the splash screen.
+	/// the TripCanvas toast, the pay dialog, and the splash screen. The pay dialog's slots are one
+	/// for each of its items 5 to 17, and its buttons answer through their click events.
 	/// </summary>
 	private static void Splash ()
 	{
 		GameObject holder = new GameObject ("ScriptsHolder", typeof(GameManager), typeof(Billing), typeof(DeviceChecking));
 		Trip (holder.transform);
 
-		PayCanvas pay = Ui ("PayCanvas", null, typeof(CanvasGroup), typeof(PayCanvas)).GetComponent<PayCanvas> ();
-		pay.bg = Images (7, pay.transform);
-		pay.bg_mohu = Images (7, pay.transform);
+		PayCanvas pay = Ui ("PayCanvas", null, typeof(Canvas), typeof(CanvasGroup), typeof(PayCanvas)).GetComponent<PayCanvas> ();
+		pay.GetComponent<Canvas> ().sortingOrder = 1;
+		pay.transform.position = new Vector3 (UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2, 0);
+		Own (pay.transform);
+		// The dialog draws over every screen; it takes the bottom rows, where no screen has places.
+		slots [pay.transform] = 200;
+		pay.canvasObj = Ui ("canvasObj", pay.transform, typeof(Image));
+		pay.canvasObj_mohu = Ui ("canvasObj_mohu", pay.transform, typeof(Image));
+		pay.buyBtn = Button ("buy", pay.canvasObj.transform).GetComponent<Image> ();
+		pay.buyBtn.GetComponent<Button> ().onClick.AddListener (pay.buy);
+		Button ("quxiao", pay.canvasObj.transform).GetComponent<Button> ().onClick.AddListener (pay.quxiao);
+		pay.videoFuHuoBtn = Button ("shiPinFuHuo", pay.canvasObj.transform);
+		pay.videoFuHuoBtn.GetComponent<Button> ().onClick.AddListener (pay.shiPinFuHuo);
+		pay.bg = Images (13, pay.canvasObj.transform);
+		pay.bg_mohu = Images (13, pay.canvasObj_mohu.transform);
 		Fill (pay);
 		pay.canvasObj.SetActive (false);
 		pay.canvasObj_mohu.SetActive (false);
@@ -170,8 +183,9 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// A level along the z axis: the car at 0, the fire tutorial, one obstacle, the tilt tutorial,
-	/// a rocket launcher, a mortar and a laser, and the finish.
+	/// A level along the z axis: a death trigger behind the start, the car of the saved world at 0,
+	/// the fire tutorial, one obstacle, the tilt tutorial, a rocket launcher, a mortar and a laser,
+	/// and the finish.
 	/// </summary>
 	private static void Game ()
 	{
@@ -191,7 +205,8 @@ public static class Scenes
 		new GameObject ("LevelController", typeof(LevelController));
 		new GameObject ("Main Camera", typeof(Camera), typeof(CameraManagerFollow));
 
-		GameObject car = Body ("MainCar0", Vector3.zero, new Vector3 (2, 1.5f, 4), false, typeof(WheelCar));
+		Body ("Death", new Vector3 (0, 0, -15), new Vector3 (20, 20, 1), true).tag = "Death";
+		GameObject car = Body ("MainCar" + GameManager.Instance.GetGameStatus ().savedProperties.currentCar, Vector3.zero, new Vector3 (2, 1.5f, 4), false, typeof(WheelCar));
 		car.tag = "Player";
 		car.layer = LayerMask.NameToLayer ("Player");
 		car.rigidbody.useGravity = false;
@@ -261,6 +276,8 @@ public static class Scenes
 	{
 		GameObject shot = Body (name, Vector3.zero, new Vector3 (0.5f, 0.5f, 0.5f), false, components);
 		shot.rigidbody.useGravity = false;
+		// Off the car's damage rays, which would take a shot leaving the car for a hit.
+		shot.layer = LayerMask.NameToLayer ("Ignore Raycast");
 		shot.GetComponent<MoverBulletShootgun> ().Lifetime = 5;
 		shot.GetComponent<MoverBulletShootgun> ().Speed = shot.GetComponent<MoverBulletShootgun> ().SpeedMax = 30;
 		return shot;
