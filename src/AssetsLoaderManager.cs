@@ -18,6 +18,10 @@ public class AssetsLoaderManager : MonoBehaviour, ILoader
 		if (scene == SceneNames.Shop) {
 			ShopController.lastScreen = (SceneNames)Enum.Parse (typeof(SceneNames), Application.loadedLevelName);
 		}
+		// Every way into a level passes here.
+		if (scene == SceneNames.Game) {
+			GasManager.Spend ();
+		}
 		StartCoroutine (LoadScene (scene, showLoading, graphicsName));
 	}
 

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -31,6 +32,19 @@ public class GasManager
 		}
 		gameStatus.savedProperties.coins -= price;
 		gameStatus.savedProperties.gasPointsOwned += amount;
+		gameStatus.SaveGameStatus ();
+	}
+
+	/// <summary>
+	/// A level start uses one unit, none while the YouBa pack covers today.
+	/// </summary>
+	public static void Spend ()
+	{
+		GameStatus gameStatus = GameManager.Instance.GetGameStatus ();
+		if (gameStatus.savedProperties.youBa.Equals (DateTime.Now.Year + "" + DateTime.Now.Month + "" + DateTime.Now.Day)) {
+			return;
+		}
+		gameStatus.savedProperties.gasPointsOwned--;
 		gameStatus.SaveGameStatus ();
 	}
 

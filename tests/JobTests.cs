@@ -170,20 +170,22 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_Garage_play_needs_gas ()
+	public void Job08_Garage_play_needs_gas_and_a_level_spends_a_unit_except_on_a_YouBa_day ()
 	{
-		Start (s => {
-			s.storyWasShowed = true;
-			s.gasPointsOwned = 0;
-		});
-		Tap ("PlayButton_TitleScreen");
-		Tap ("Level1");
+		StartLevel (2, s => s.gasPointsOwned = 1);
+		Assert.Equal (0, Stored.gasPointsOwned);
+		Tap ("PauseButton_InGameInterface");
+		Assert.Equal ("Restart (0)", Text ("restartLabel"));
+		Assert.False (Button ("Restart_PausePopUp").interactable);
+		Tap ("Menu_PausePopUp");
 		Tap ("Play_Garage");
 		Assert.Contains ("NoGas_Popup", Popups ());
 		Tap ("OkButton_NoGasGarage_Popup");
-		Saved.gasPointsOwned = 1;
+
+		Saved.youBa = Today;
 		Tap ("Play_Garage");
 		Assert.Equal ("Game", Scene);
+		Assert.Equal (0, Stored.gasPointsOwned);
 	}
 
 	[Fact]
@@ -268,10 +270,8 @@ public class JobTests : GameTest
 	[Fact]
 	public void Job11_Finish_completes_the_level_with_stars_coins_gas_and_progress ()
 	{
-		StartLevel (2, s => {
-			s.gasPointsOwned = 4;
-			s.coins = 0;
-		});
+		StartLevel (2, s => s.coins = 0);
+		Assert.Equal (4, Stored.gasPointsOwned);
 		Drive (10f);
 		Assert.Contains ("LevelCompleted_Popup", Popups ());
 		SavedProperties stored = Stored;
