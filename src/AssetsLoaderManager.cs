@@ -14,8 +14,8 @@ public class AssetsLoaderManager : MonoBehaviour, ILoader
 
 	public void LoadNewScene (SceneNames scene, bool showLoading, LoadingDirection direction, string graphicsName)
 	{
-		// The shop's Back returns to the scene it was opened from.
-		if (scene == SceneNames.Shop) {
+		// The shop's Back returns to the scene it was opened from, never to the shop itself.
+		if (scene == SceneNames.Shop && Application.loadedLevelName != scene.ToString ()) {
 			ShopController.lastScreen = (SceneNames)Enum.Parse (typeof(SceneNames), Application.loadedLevelName);
 		}
 		// Every way into a level passes here.
@@ -37,6 +37,8 @@ public class AssetsLoaderManager : MonoBehaviour, ILoader
 			loading = Instantiate (Resources.Load ("Interfaces/" + graphicsName)) as GameObject;
 			DontDestroyOnLoad (loading);
 		}
+		// A pause may have stopped time; the new scene starts with it running.
+		Time.timeScale = 1;
 		Application.LoadLevel (scene.ToString ());
 		yield return null;
 		yield return null;

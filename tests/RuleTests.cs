@@ -170,6 +170,24 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void The_pause_menu_loads_the_garage_with_time_running_and_the_shop_s_back_skips_the_shop ()
+	{
+		StartLevel (2, s => s.coins = 50);
+		Tap ("PauseButton_InGameInterface");
+		Tap ("Menu_PausePopUp");
+		Assert.Equal ("Garage", Scene);
+		Assert.Equal (1f, Time.timeScale);
+
+		Tap ("ShopBtn_Banner");
+		Tap ("RefillBtn_Banner");
+		Tap ("Yes_RefillPopup");
+		Tap ("Shop_NoMoneyGarage_Popup");
+		Assert.Equal ("Shop", Scene);
+		Tap ("Back_Banner");
+		Assert.Equal ("Garage", Scene);
+	}
+
+	[Fact]
 	public void Rate_is_not_offered_before_enough_levels_nor_once_rated ()
 	{
 		Start (s => {
