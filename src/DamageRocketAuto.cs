@@ -73,9 +73,10 @@ public class DamageRocketAuto : DamageBase
 
 	public void ObjectHit(int damage)
 	{
-		// Each hit lowers RocketLife. With the default of 20, two hits of 10 destroy the rocket.
-		RocketLife = RocketLife - damage;
-		if(RocketLife <= 0)
+		// Each hit lowers TempRocketLife, reset from RocketLife on every launch. With the default
+		// of 20, two hits of 10 destroy the rocket.
+		TempRocketLife = TempRocketLife - damage;
+		if(TempRocketLife <= 0)
 		{
 			Active();
 

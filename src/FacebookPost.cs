@@ -32,7 +32,7 @@ public class FacebookPost : MonoBehaviour
 		else
 		{
 			string message 			= GameManager.Instance.GetTextmanager().GetText("tryLaterFacebook");
-			// hourDiff is at most 12 here, so a share 5 hours ago shows 7.
+			// hourDiff is at most 11 here, so a share 5 hours ago shows 7.
 			message					= message.Replace("%X%", (12 - hourDiff).ToString());
 			waitingTime.text		= message;
 			waitingTime.gameObject.SetActive(true);
@@ -75,7 +75,7 @@ public class FacebookPost : MonoBehaviour
 		{
 			return 13;
 		}
-		else if (difference.Hours > 12)
+		else if (difference.Hours >= 12)
 		{
 			return 13;
 		}

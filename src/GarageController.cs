@@ -75,7 +75,7 @@ public class GarageController : GenericInterfaceController
 
 		// Counts coins held plus coins spent, so spending does not lower the total checked for the
 		// achievement.
-		if (savedProperties.coins + savedProperties.totalCoinsSpend > 14000)
+		if (savedProperties.coins + savedProperties.totalCoinsSpend > 50000)
 		{
 			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Earn50000Coins);
 		}

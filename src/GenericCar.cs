@@ -227,10 +227,10 @@ public abstract class GenericCar : MonoBehaviour, ICar {
             else {
                 LevelController.carLife -= damage;
                 TriggerLifeChangedEvent(LevelController.carLife);
+            }
 
-                // Death is checked only on the shield-empty branch, so a hit that breaks the
-                // shield and takes life below zero is noticed on the next hit. carDead stops this
-                // from running twice.
+                // Death is checked after either branch, so a hit that breaks the shield and takes
+                // life below zero kills at once. carDead stops this from running twice.
                 if(LevelController.carLife <= 0 && !LevelController.carDead) {
                     LevelController.carDead = true;
 
@@ -241,7 +241,6 @@ public abstract class GenericCar : MonoBehaviour, ICar {
                     LevelController.Instance.PauseGame();
                     comp.pay(13);
                 }
-            }
         }
     }
 

@@ -68,8 +68,8 @@ public class InGameLevelCompletedPopUp : GenericPopup
 		}
 		if (Billing.billing.addStar) {
 			Billing.billing.addStar = false;
-			// The extra star can push the total to 4, which the coin table's column 4 allows.
-			finalStars ++;
+			// The extra star stops at 3; column 4 of the coin table is the replay bonus.
+			finalStars = Math.Min(finalStars + 1, 3);
 		}
 		saveProperties.starsOnEachLevel[saveProperties.currentLevel - 1] = (byte)finalStars;
 		coinsThisLevel = 0;
@@ -102,11 +102,11 @@ public class InGameLevelCompletedPopUp : GenericPopup
 			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Finish5Levels);
 		}
 		
-		if (saveProperties.health >= 99) {
+		if (LevelController.carLife >= 99) {
 			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.FinishOneLevelWithFullLife);
 		}
 		
-		if (saveProperties.shield >= 99) {
+		if (LevelController.carShield >= 99) {
 			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.FinishOneLevelWithFullShield);
 		}
 		

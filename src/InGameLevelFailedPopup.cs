@@ -63,7 +63,8 @@ public class InGameLevelFailedPopup : GenericPopup
 
 	/// <summary>
 	/// Random.Range(2,4) returns 2 or 3. After the increment, a count of 1 always proceeds, 2
-	/// proceeds only on a roll of 3, and 3 or more takes the else branch and resets the count.
+	/// proceeds only on a roll of 3, and 3 or more takes the else branch, which resets the count
+	/// and goes on as after a watched ad.
 	/// </summary>
 	private void ShowInterstitial()
 	{
@@ -77,6 +78,7 @@ public class InGameLevelFailedPopup : GenericPopup
 		else
 		{
 			savedProperties.showAdsNumber = 0;
+			AdFinished("ad watched");
 		}
 	}
 

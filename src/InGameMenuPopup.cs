@@ -62,7 +62,7 @@ public class InGameMenuPopup : GenericPopup
 
 	/// <summary>
 	/// Same ad throttle as the failed popup: a roll of 2 or 3 is compared with the incremented
-	/// count.
+	/// count. Either way the scene loads.
 	/// </summary>
 	private void ShowInterstitial()
 	{
@@ -75,6 +75,7 @@ public class InGameMenuPopup : GenericPopup
 		else
 		{
 			savedProperties.showAdsNumber = 0;
+			AdFinished("ad watched");
 		}
 	}
 

@@ -349,7 +349,7 @@ public class LevelController : MonoBehaviour, ILevelController
 	public void ResumeGameWithCounter()
 	{
 		// showCounter is false after the first countdown, so every later resume takes the branch
-		// without a counter. That branch does not restart the timer and does not clear paused.
+		// without a counter. That branch does not restart the timer; it clears paused.
 		if (showCounter)
         {
 			StartTimeCounter();
@@ -357,6 +357,7 @@ public class LevelController : MonoBehaviour, ILevelController
 		else
 		{
 			Time.timeScale = 1;
+			paused = false;
 			Debug.Log("resume");
 			GetAllSoundAndPlay();
 		}

@@ -24,6 +24,7 @@ public class SettingsPopup : GenericPopup
 		if(button.name == AllButtons.QualityButton_SettingsPopup.ToString())
 		{
 			savedProperties.qualityHigh = !savedProperties.qualityHigh;
+			savedProperties.qualityOverwritten = true;
 		}
 
 		if(button.name == AllButtons.MusicButton_SettingsPopup.ToString())

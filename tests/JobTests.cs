@@ -394,9 +394,14 @@ public class JobTests : GameTest
 		Assert.Equal (100f, LevelController.carLife);
 		Assert.Empty (Popups ());
 
-		Billing.billing.showAD (7);
+		// Past the 3-star time the stars tutorial offers the video, whose star is added to the
+		// slower run; the car is made to outlast the launchers meanwhile.
+		LevelController.carLife = 1000;
+		Play.Wait (52f);
+		Tap ("VideoStars_Popup");
+		Tap ("CloseTutorialStars_Popup");
 		Drive (10f);
-		Assert.Equal (4, Stored.starsOnEachLevel [1]);
+		Assert.Equal (2, Stored.starsOnEachLevel [1]);
 	}
 
 	[Fact]
@@ -405,7 +410,7 @@ public class JobTests : GameTest
 		Recorder recorder = new Recorder ();
 		Start (s => {
 			s.storyWasShowed = true;
-			s.coins = 15000;
+			s.coins = 60000;
 		});
 		Social.Active = recorder;
 		Tap ("PlayButton_TitleScreen");

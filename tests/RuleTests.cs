@@ -33,6 +33,36 @@ public class RuleTests : GameTest
 		InGameLevelCompletedPopUp.ManageLevelData ();
 		Assert.Equal (1, Saved.starsOnEachLevel [1]);
 		Assert.Equal (2, Saved.levelsDone);
+
+		// The stars video's star stops at three.
+		Billing.billing.addStar = true;
+		InGameLevelCompletedPopUp.secondsThiLevel = 30;
+		InGameLevelCompletedPopUp.ManageLevelData ();
+		Assert.Equal (3, Saved.starsOnEachLevel [2]);
+		Assert.Equal (450 + 150 + 250, Saved.coins);
+	}
+
+	[Fact]
+	public void Achievements_need_the_full_amounts_and_the_level_s_own_life_and_shield ()
+	{
+		Recorder recorder = new Recorder ();
+		Start (s => {
+			s.storyWasShowed = true;
+			s.levelsDone = 1;
+			s.rated = true;
+			s.coins = 49000;
+			s.currentArmor [0] = 2;
+		});
+		Social.Active = recorder;
+		Tap ("PlayButton_TitleScreen");
+		Tap ("Level2");
+		Tap ("Play_Garage");
+		Play.Wait (3.5f);
+		LevelController.carLife = 90;
+		LevelController.carShield = 0;
+		Drive (10f);
+		Assert.Contains ("LevelCompleted_Popup", Popups ());
+		Assert.Empty (recorder.reported);
 	}
 
 	[Fact]
@@ -50,6 +80,28 @@ public class RuleTests : GameTest
 		Assert.Equal (97f, LevelController.carLife);
 		car.ApplyDamage (10);
 		Assert.Equal (87f, LevelController.carLife);
+
+		// A hit that breaks the shield can kill too.
+		LevelController.carShield = 5;
+		LevelController.carLife = 3;
+		car.ApplyDamage (10);
+		Assert.True (LevelController.carDead);
+	}
+
+	[Fact]
+	public void A_pooled_rocket_has_its_full_life_on_every_launch_and_its_explosion_goes_back_to_the_pool ()
+	{
+		StartLevel (2);
+		DamageRocketAuto rocket = PoolingScript.current.GetRocketAutoObject ().GetComponent<DamageRocketAuto> ();
+		for (int launch = 0; launch < 6; launch++) {
+			rocket.gameObject.SetActive (true);
+			rocket.StartDamageRocketAuto ();
+			rocket.ObjectHit (10);
+			Assert.True (rocket.gameObject.activeSelf);
+			rocket.ObjectHit (10);
+			Assert.False (rocket.gameObject.activeSelf);
+			Play.Wait (2.5f);
+		}
 	}
 
 	[Fact]
@@ -130,13 +182,16 @@ public class RuleTests : GameTest
 	{
 		Start (s => s.storyWasShowed = true);
 		Tap ("SettingsButton_TitleScreen");
+		bool quality = Saved.qualityHigh;
 		Tap ("SoundButton_SettingsPopup");
+		Tap ("QualityButton_SettingsPopup");
 		Tap ("CloseButton_SettingsPopup");
 		Tap ("PlayButton_TitleScreen");
 		Tap ("Level1");
 		Play.Boot ();
-		Play.Wait (3.5f);
+		Play.Wait (4.5f);
 		Assert.False (Saved.soundOn);
+		Assert.Equal (!quality, Saved.qualityHigh);
 		Assert.Equal (1, Saved.currentLevel);
 		Assert.True (Saved.storyWasShowed);
 	}
@@ -165,14 +220,26 @@ public class RuleTests : GameTest
 		Assert.False (Button ("RetryButton_LevelFailed").interactable);
 		Tap ("RetryButton_LevelFailed");
 		Assert.Contains ("LevelFailed_Popup", Popups ());
+		// Past the ad counter's roll the scene loads too.
+		Saved.showAdsNumber = 5;
 		Tap ("MainMenuButton_LevelFailed");
 		Assert.Equal ("Garage", Scene);
+	}
+
+	[Fact]
+	public void Closing_a_tutorial_leaves_the_game_unpaused ()
+	{
+		StartLevel (1);
+		Drive (1.5f);
+		Tap ("CloseTutorialFire_Popup");
+		Assert.False (LevelController.paused);
 	}
 
 	[Fact]
 	public void The_pause_menu_loads_the_garage_with_time_running_and_the_shop_s_back_skips_the_shop ()
 	{
 		StartLevel (2, s => s.coins = 50);
+		Saved.showAdsNumber = 5;
 		Tap ("PauseButton_InGameInterface");
 		Tap ("Menu_PausePopUp");
 		Assert.Equal ("Garage", Scene);
@@ -282,9 +349,12 @@ public class RuleTests : GameTest
 			s.storyWasShowed = true;
 			s.liked = true;
 		});
-		PlayerPrefs.SetString ("facebookShareGunRider", DateTime.Now.ToBinary ().ToString ());
+		PlayerPrefs.SetString ("facebookShareGunRider", DateTime.Now.AddMinutes (-750).ToBinary ().ToString ());
 		Tap ("PlayButton_TitleScreen");
 		Tap ("ShopBtn_Banner");
+		Tap ("Free0");
+		Assert.DoesNotContain ("in 0 hours", Play.Show ());
+		PlayerPrefs.SetString ("facebookShareGunRider", DateTime.Now.ToBinary ().ToString ());
 		Tap ("Free0");
 		Assert.Equal ("You can share again in 12 hours.", Text ("waitingTime"));
 		Tap ("Free1");
