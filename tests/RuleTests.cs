@@ -46,18 +46,11 @@ public class RuleTests : GameTest
 	public void Achievements_need_the_full_amounts_and_the_level_s_own_life_and_shield ()
 	{
 		Recorder recorder = new Recorder ();
-		Start (s => {
-			s.storyWasShowed = true;
-			s.levelsDone = 1;
-			s.rated = true;
+		Social.Active = recorder;
+		StartLevel (2, s => {
 			s.coins = 49000;
 			s.currentArmor [0] = 2;
 		});
-		Social.Active = recorder;
-		Tap ("PlayButton_TitleScreen");
-		Tap ("Level2");
-		Tap ("Play_Garage");
-		Play.Wait (3.5f);
 		LevelController.carLife = 90;
 		LevelController.carShield = 0;
 		Drive (10f);
