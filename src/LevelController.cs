@@ -220,6 +220,12 @@ public class LevelController : MonoBehaviour, ILevelController
 	
 	private void FixedUpdate()
 	{
+		// Nothing runs until InitializeLevelController has made the timer, which waits for the car
+		// and the loader.
+		if (timeManager == null)
+		{
+			return;
+		}
 		// Past the 1-star limit the bar no longer moves, and HideStar(2) runs on every physics
 		// step.
 		if (timeManager.GetFloatTime() < timeFor1Stars)

@@ -18,8 +18,8 @@ public class PayCanvas : MonoBehaviour {
     public static PayCanvas payCanvas = null;
 
 	//解锁canvas
-	public UnityEngine.UI.Image[] bg = new UnityEngine.UI.Image[7];
-	public UnityEngine.UI.Image[] bg_mohu = new UnityEngine.UI.Image[7];
+	public UnityEngine.UI.Image[] bg = new UnityEngine.UI.Image[13];
+	public UnityEngine.UI.Image[] bg_mohu = new UnityEngine.UI.Image[13];
 
     //各种商品的标题
     public static string[] title = new string[13]{
@@ -84,7 +84,7 @@ public class PayCanvas : MonoBehaviour {
         Billing.billingInd = _id;
 
         if (Billing.uopen){
-            // The slot index is _id-5, so ids 5 to 11 map to slots 0 to 6.
+            // The slot index is _id-5, so ids 5 to 17 map to slots 0 to 12.
             bg_mohu [_id-5].gameObject.SetActive (true);
             canvasObj_mohu.SetActive (true);
         }else{

@@ -74,7 +74,7 @@ public class TitleScreenController : GenericInterfaceController
 		}
 		GameManager.Instance.GetGameStatus().SaveGameStatus ();
 		// Delayed two seconds so the screen is set up before the pack pops.
-		if (Billing.billing.yxjm) {
+		if (Billing.billing != null && Billing.billing.yxjm) {
 			Invoke("popShouChong",2f);
 		}
 	}
@@ -118,7 +118,7 @@ public class TitleScreenController : GenericInterfaceController
 		}
 		// A video reward flag set by billing is used once: 10 coins, one allowance used up, and
 		// the day stored.
-		if (Billing.billing.giveTenCoins) {
+		if (Billing.billing != null && Billing.billing.giveTenCoins) {
 			Billing.billing.giveTenCoins=false;
 			savedProperties.countVideoCoins--;
 			savedProperties.lastVideoCoins=DateTime.Now.Day;

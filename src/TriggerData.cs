@@ -157,18 +157,19 @@ public class TriggerData : MonoBehaviour {
         exp.GetComponent<ParticleScale>().StartParticle();
 
         // The destroyTime argument is ignored, and the pooled object goes back after a fixed 2 s.
-        // Only one "exp" field exists, so a second particle started within those 2 s replaces it,
-        // and the first object never goes back to the holder.
+        // The coroutine keeps its own object, so a second particle started within those 2 s does
+        // not keep the first from going back to the holder.
         StartCoroutine(DestroySystemParticle(PoolingScript.current.explosionHolder.gameObject, 2));
     }
 
     IEnumerator DestroySystemParticle(GameObject container, float destroyTime)
     {
+        GameObject particle = exp;
         yield return new WaitForSeconds(destroyTime);
         // The object is parented to the pool holder again before being turned off, so it no longer
         // follows the container.
-        exp.transform.parent = container.transform;
-        exp.SetActive(false);
+        particle.transform.parent = container.transform;
+        particle.SetActive(false);
     }
 
     private void Explosion(Transform explosionPosition, float radius, float force)

@@ -240,6 +240,9 @@ public class JobTests : GameTest
 		Assert.False (LevelController.stopCar);
 		Assert.False (Active ("Counter(Clone)"));
 		float bar = GameObject.Find ("TimeIndicator").GetComponent<RectTransform> ().anchoredPosition.x;
+		// A second particle right after the obstacle's own.
+		TriggerData data = GameObject.Find ("Obstacle").GetComponent<TriggerData> ();
+		data.listOfSettings.Add (new TriggerStruct { Container = data.gameObject, Type = TriggerStruct.TriggerType.SystemParticle });
 
 		Play.Hold (KeyCode.Space);
 		Play.Wait (1.2f);
@@ -247,6 +250,9 @@ public class JobTests : GameTest
 		Assert.False (Active ("Trigger"));
 		Assert.False (GameObject.Find ("Piece0").rigidbody.isKinematic);
 		Assert.True (GameObject.Find ("TimeIndicator").GetComponent<RectTransform> ().anchoredPosition.x < bar);
+		// Both particles go back to the pool.
+		Play.Wait (2.5f);
+		Assert.Equal (5, PoolingScript.current.explosionHolder.childCount);
 
 		Play.Hold (KeyCode.UpArrow);
 		Play.Wait (1.5f);

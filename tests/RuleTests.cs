@@ -333,6 +333,13 @@ public class RuleTests : GameTest
 		Start (s => s.removeAd = true);
 		Assert.False (Active ("zhuanpan"));
 		Assert.Equal (10, Saved.countVideoCoins);
+
+		// Without billing the title still hides the more-coins button once the allowance is used.
+		Start ();
+		Billing.billing = null;
+		Saved.countVideoCoins = 0;
+		Play.Wait (0.1f);
+		Assert.False (Active ("gengduojinbi"));
 	}
 
 	[Fact]

@@ -74,8 +74,9 @@ public static class Scenes
 
 	/// <summary>
 	/// The first scene: the persistent ScriptsHolder with GameManager, Billing, the device check and
-	/// the TripCanvas toast, the pay dialog, and the splash screen. The pay dialog's slots are one
-	/// for each of its items 5 to 17, and its buttons answer through their click events.
+	/// the TripCanvas toast, the pay dialog, and the splash screen. The pay dialog has as many slots
+	/// as its script declares, as a newly added component has, and its buttons answer through their
+	/// click events.
 	/// </summary>
 	private static void Splash ()
 	{
@@ -95,8 +96,8 @@ public static class Scenes
 		Button ("quxiao", pay.canvasObj.transform).GetComponent<Button> ().onClick.AddListener (pay.quxiao);
 		pay.videoFuHuoBtn = Button ("shiPinFuHuo", pay.canvasObj.transform);
 		pay.videoFuHuoBtn.GetComponent<Button> ().onClick.AddListener (pay.shiPinFuHuo);
-		pay.bg = Images (13, pay.canvasObj.transform);
-		pay.bg_mohu = Images (13, pay.canvasObj_mohu.transform);
+		pay.bg = Images (pay.bg.Length, pay.canvasObj.transform);
+		pay.bg_mohu = Images (pay.bg_mohu.Length, pay.canvasObj_mohu.transform);
 		Fill (pay);
 		pay.canvasObj.SetActive (false);
 		pay.canvasObj_mohu.SetActive (false);
