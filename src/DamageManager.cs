@@ -13,8 +13,8 @@ public class DamageManager : MonoBehaviour
 
 	public void ApplyDamage(int damage)
 	{
-		// Hits are ignored only once HP has gone below zero.
-		if (HP < 0)
+		// Hits are ignored once HP is zero or below, so Dead runs only once.
+		if (HP <= 0)
 		{
 			return;
 		}

@@ -60,6 +60,7 @@ public class GarageController : GenericInterfaceController
 			}
 		}
 		Debug.Log(""+arm+" "+wp);
+		if(Billing.billing!=null)
 		Billing.billing.showAD(0,3);
 		if(Billing.billing!=null)
 		Billing.billing.showAD(4);
@@ -216,6 +217,7 @@ public class GarageController : GenericInterfaceController
 		{
 			return;
 		}
+		int armorBefore = gameStatus.currentArmor;
 		savedProperties.coins -= price;
 		upgrade++;
 		savedProperties.totalCoinsSpend += price;
@@ -223,9 +225,8 @@ public class GarageController : GenericInterfaceController
 			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Spend14000Coins);
 		}
 
-		// Compares the new value to the current armour, telling an armour purchase from a weapon
-		// purchase; equal weapon and armour levels also count as armour.
-		if (upgrade == gameStatus.currentArmor)
+		// An armour purchase is told from a weapon purchase by the armour level having changed.
+		if (gameStatus.currentArmor != armorBefore)
 		{
 			savedProperties.shield = GetMaxAmountOfShield();
 			GameManager.Instance.GetSoundManager().AddFxSound(GameManager.mainSoundHolder, "interfata/ROBOTIC Mech Movement 02 Leg + Footstep (stereo)", false);

@@ -16,9 +16,9 @@ public class GaragePlatform : MonoBehaviour
 		{
 			return;
 		}
-		// The mouse button stands in for touch, and the touch phases set the spin; once released,
+		// A held touch sets the spin by its phases; a mouse with no touch does not. Once released,
 		// spin fades by 1% per frame plus a slow auto turn.
-		if (Input.GetMouseButton(0))
+		if (Input.GetMouseButton(0) && Input.touchCount > 0)
 		{
 			if (Input.GetTouch(0).phase == TouchPhase.Moved)
 			{

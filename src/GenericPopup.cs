@@ -24,7 +24,8 @@ using UnityEngine.UI;
 		{
 			tween = GameManager.Instance.GetTweenAnimationManager ();
 			gameStatus = GameManager.Instance.GetGameStatus ();
-            savedProperties = gameStatus.savedProperties;
+            if (gameStatus != null)
+                savedProperties = gameStatus.savedProperties;
 			textManager = GameManager.Instance.GetTextmanager ();
 			rectTransform = transform as RectTransform;
 			canvas = GameManager.Instance.GetCanvas ().transform as RectTransform;

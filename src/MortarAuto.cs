@@ -33,12 +33,10 @@ public class MortarAuto : MonoBehaviour
 	IEnumerator InstantiateLaserRay()
 	{
 
-		// The distance is taken before the wait, so the check uses where the car was delayTime
-		// seconds earlier.
-		float distancebetweenRocketAndCar = transform.position.z - playerGo.transform.position.z;
-
-
+		// The distance is taken after the wait, so the check uses where the car is when it fires.
 		yield return new WaitForSeconds(delayTime);
+
+		float distancebetweenRocketAndCar = transform.position.z - playerGo.transform.position.z;
 
 		// Fires only while the mortar is ahead of the car along z by less than 400. For example,
 		// mortar z 1000 and car z 700 give 300, so it fires; at car z 1010 the value is -10, so it

@@ -66,9 +66,8 @@ public class TitleScreenController : GenericInterfaceController
 		}else{
 			moreConisBtn.SetActive(false);
 		}
-		int day = DateTime.Now.Day;
-		// Resets the video-coin allowance when the day of the month changes. Only the day is
-		// compared, so the same day a month later keeps the count.
+		int day = DateTime.Now.Year*10000+DateTime.Now.Month*100+DateTime.Now.Day;
+		// Resets the video-coin allowance when the date, as year, month and day, changes.
 		if(day!=savedProperties.lastVideoCoins){
 			savedProperties.countVideoCoins=10;
 		}
@@ -121,7 +120,7 @@ public class TitleScreenController : GenericInterfaceController
 		if (Billing.billing != null && Billing.billing.giveTenCoins) {
 			Billing.billing.giveTenCoins=false;
 			savedProperties.countVideoCoins--;
-			savedProperties.lastVideoCoins=DateTime.Now.Day;
+			savedProperties.lastVideoCoins=DateTime.Now.Year*10000+DateTime.Now.Month*100+DateTime.Now.Day;
 			GameObject bor2 = GameObject.Find("TripCanvas");
 			if(bor2 == null){
 				bor2 = this.transform.Find("TripCanvas").gameObject;

@@ -13,6 +13,7 @@ public class TriggerData : MonoBehaviour {
     private float timeDelay;
     private List<GameObject> objectForWork = new List<GameObject>();
     private GameObject exp;
+    private bool started;
     #region set whit parents
     /// <summary>
     /// Not read or written anywhere in this class.
@@ -88,13 +89,18 @@ public class TriggerData : MonoBehaviour {
 
     public void ExecuteDynamicObject()
     {
+        if (started)
+        {
+            return;
+        }
+        started = true;
         StartCoroutine(StartDynamicObject());
     }
 
     IEnumerator StartDynamicObject()
     {
-        // indexList and timeDelay are fields and are never reset. Calling ExecuteDynamicObject a
-        // second time starts a coroutine that only runs the entries that have not been done yet.
+        // indexList and timeDelay are fields and are never reset, so the list runs once: a second
+        // call of ExecuteDynamicObject does nothing.
         while (indexList < listOfSettings.Count)
         {
             // DelayTime counts from the previous entry, not from the trigger. For example, delays

@@ -63,8 +63,8 @@ public class TriggerEvent : MonoBehaviour
 
     public void ObjectHit(int damage)
     {
-        // Only a negative life stops further hits. A life of exactly 0 lets a hit through again.
-        if (objectLife < 0)
+        // A life of 0 or less stops further hits, so the obstacle breaks only once.
+        if (objectLife <= 0)
             return;
 
         objectLife -= damage;
@@ -90,8 +90,10 @@ public class TriggerEvent : MonoBehaviour
             Destroy(transform.gameObject);
             triggerData = transform.parent.GetComponent<TriggerData>();
             triggerData.ExecuteDynamicObject();
-            // player is null if the contact happens before Initialize has finished.
-            player.ApplyDamage(damage);
+            // player is null if the contact happens before Initialize has finished; then the
+            // contact does no damage.
+            if (player != null)
+                player.ApplyDamage(damage);
             WheelCar.flip = false;
             TriggerObjectDestroyEvent();
         }

@@ -26,9 +26,8 @@ public class ZhuanPanPopup : GenericPopup {
 		if (go==null) {
 			go = transform.Find ("TripCanvas").gameObject;
 		}
-		// Only the day of the month is compared, so the same day in another month still counts as
-		// the same day.
-		_nowDay=DateTime.Now.Day;
+		// The date as year, month and day, so the same day of another month counts as a new day.
+		_nowDay=DateTime.Now.Year*10000+DateTime.Now.Month*100+DateTime.Now.Day;
 		_trip = go.GetComponent<Trip> ();
 		if (_nowDay!=savedProperties.lastChouJiangTime) {
 			// A new day resets the count to 6 spins.

@@ -321,7 +321,7 @@ public class RuleTests : GameTest
 	public void Title_packs_go_to_billing_and_the_ad_buttons_follow_flags_and_the_daily_allowance ()
 	{
 		Start (s => {
-			s.lastVideoCoins = DateTime.Now.Day;
+			s.lastVideoCoins = DateTime.Now.Year * 10000 + DateTime.Now.Month * 100 + DateTime.Now.Day;
 			s.countVideoCoins = 0;
 		});
 		Assert.True (Active ("zhuanpan"));
@@ -370,7 +370,7 @@ public class RuleTests : GameTest
 	{
 		Start (s => {
 			s.cjcs = 0;
-			s.lastChouJiangTime = DateTime.Now.Day;
+			s.lastChouJiangTime = DateTime.Now.Year * 10000 + DateTime.Now.Month * 100 + DateTime.Now.Day;
 		});
 		Tap ("zhuanpan");
 		Tap ("zhizhen");
