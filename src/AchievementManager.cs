@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class AchievementManager
 {
-	public void SumbitAchievement (AchievementName achievement)
+	public void SubmitAchievement (AchievementName achievement)
 	{
 		Social.ReportProgress (achievement.ToString (), 100.0, success => Debug.Log (achievement + " reported: " + success));
 	}

@@ -85,7 +85,7 @@ public class DamageRocketAuto : DamageBase
 			gameStatus.savedProperties.totalMissileDestroy++;
 			if(gameStatus.savedProperties.totalMissileDestroy >= 100)
 			{
-				GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Destroy100Missiles);
+				GameManager.Instance.GetAchievementManager().SubmitAchievement(AchievementName.Destroy100Missiles);
 			}
 		}
 	}

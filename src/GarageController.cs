@@ -78,7 +78,7 @@ public class GarageController : GenericInterfaceController
 		// achievement.
 		if (savedProperties.coins + savedProperties.totalCoinsSpend > 50000)
 		{
-			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Earn50000Coins);
+			GameManager.Instance.GetAchievementManager().SubmitAchievement(AchievementName.Earn50000Coins);
 		}
 	}
 
@@ -222,7 +222,7 @@ public class GarageController : GenericInterfaceController
 		upgrade++;
 		savedProperties.totalCoinsSpend += price;
 		if (savedProperties.totalCoinsSpend >= 14000){
-			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Spend14000Coins);
+			GameManager.Instance.GetAchievementManager().SubmitAchievement(AchievementName.Spend14000Coins);
 		}
 
 		// An armour purchase is told from a weapon purchase by the armour level having changed.
@@ -237,7 +237,7 @@ public class GarageController : GenericInterfaceController
 		}
 		// Four means both kinds are at level 2 on the current car.
 		if(gameStatus.currentArmor + gameStatus.currentWeapon == 4){
-			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.AllUpgradesForOneCar);
+			GameManager.Instance.GetAchievementManager().SubmitAchievement(AchievementName.AllUpgradesForOneCar);
 		}
 		int total = 0;
 		for(int i = 0;i < 3;i++){
@@ -246,7 +246,7 @@ public class GarageController : GenericInterfaceController
 		}
 		// Twelve is three cars times two kinds times level 2.
 		if(total == 12){
-			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.AllUpgradesForAllCars);
+			GameManager.Instance.GetAchievementManager().SubmitAchievement(AchievementName.AllUpgradesForAllCars);
 		}
 
 		gameStatus.SaveGameStatus();

@@ -99,15 +99,15 @@ public class InGameLevelCompletedPopUp : GenericPopup
 		
 		// Checked only on a first clear, so a replay of level 5 does not submit it again.
 		if (!replayed && saveProperties.levelsDone == 5) {
-			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Finish5Levels);
+			GameManager.Instance.GetAchievementManager().SubmitAchievement(AchievementName.Finish5Levels);
 		}
 		
 		if (LevelController.carLife >= 99) {
-			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.FinishOneLevelWithFullLife);
+			GameManager.Instance.GetAchievementManager().SubmitAchievement(AchievementName.FinishOneLevelWithFullLife);
 		}
 		
 		if (LevelController.carShield >= 99) {
-			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.FinishOneLevelWithFullShield);
+			GameManager.Instance.GetAchievementManager().SubmitAchievement(AchievementName.FinishOneLevelWithFullShield);
 		}
 		
 		GameManager.Instance.GetGameStatus().SaveGameStatus ();

@@ -251,7 +251,7 @@ public class LevelSelectController : GenericInterfaceController
 			
 			if (starsOnEachWorld[i] == 30)
 			{
-				GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.FinishOneWorldWith30Stars);
+				GameManager.Instance.GetAchievementManager().SubmitAchievement(AchievementName.FinishOneWorldWith30Stars);
 				numOfPerfectWorlds++;
 			}
 			
@@ -259,11 +259,11 @@ public class LevelSelectController : GenericInterfaceController
 
 
 		if (numOfPerfectWorlds == 3)
-			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.CollectAllStars);
+			GameManager.Instance.GetAchievementManager().SubmitAchievement(AchievementName.CollectAllStars);
 		
 		
 		if (numOfPerfectLevels >= 10)
-			GameManager.Instance.GetAchievementManager().SumbitAchievement(AchievementName.Finish10LevelsWith3Stars);
+			GameManager.Instance.GetAchievementManager().SubmitAchievement(AchievementName.Finish10LevelsWith3Stars);
 		
 	}
 
