@@ -29,9 +29,9 @@ public class Bullet : MonoBehaviour {
 			distanceToTarget = Vector3.Distance (transform.position, hit.point);
 
 			RaycastHit _hit;
-            // Any "TM4OBJ" collider that is closer than the target blocks the shot, so no damage
+            // Any "T4MObj" collider that is closer than the target blocks the shot, so no damage
             // is done.
-            if (Physics.Raycast(ray, out _hit, distanceToTarget, 1 << LayerMask.NameToLayer("TM4OBJ")))
+            if (Physics.Raycast(ray, out _hit, distanceToTarget, 1 << LayerMask.NameToLayer("T4MObj")))
             {
 				objWasHit = false;	
             }

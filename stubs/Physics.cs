@@ -77,7 +77,7 @@ namespace UnityEngine
 
 	public static class LayerMask
 	{
-		private static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "DynamicObjects", "T4MObj", "TM4OBJ" };
+		private static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "DynamicObjects", "T4MObj" };
 
 		public static int NameToLayer (string layerName)
 		{
