@@ -210,13 +210,13 @@ public class Billing : MonoBehaviour {
 				unLock2(sp);
 				break;			
 			case 8:
-				unLuck3(sp);
+				unLock3(sp);
 				break;
 			case 9:
 				unLock2 (sp);
 				break;		
 			case 10:
-				unLuck3 (sp);
+				unLock3 (sp);
 				break;		
 			case 11:
 				gameStatus.savedProperties.youBa = "" + System.DateTime.Now.Year + "" + System.DateTime.Now.Month + "" + System.DateTime.Now.Day;
@@ -241,7 +241,7 @@ public class Billing : MonoBehaviour {
 				break;
 			case 14:
 				unLock2(sp);
-				unLuck3(sp);
+				unLock3(sp);
 				break;
 			case 15:
 				unLock2(sp);
@@ -260,7 +260,7 @@ public class Billing : MonoBehaviour {
 	}
 	
 
-	private static void unLuck3(SavedProperties savedProperties)
+	private static void unLock3(SavedProperties savedProperties)
 	{
 		savedProperties.world3Unlocked = true;
 		GameObject up3 = GameObject.Find ("gunrider.world6");

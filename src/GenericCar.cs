@@ -52,7 +52,7 @@ public abstract class GenericCar : MonoBehaviour, ICar {
 
     #endregion MovementCode
 
-    public void TriggerNextTutoriaEvent(PopupNames popup) {
+    public void TriggerNextTutorialEvent(PopupNames popup) {
         if(onNextTutorial != null) {
             onNextTutorial(popup);
         }
@@ -311,10 +311,10 @@ public abstract class GenericCar : MonoBehaviour, ICar {
                 other.enabled = false;
                 tutorialTrigger = true;
                 if(other.name == "TutorialFire") {
-                    TriggerNextTutoriaEvent(PopupNames.TutorialFire_Popup);
+                    TriggerNextTutorialEvent(PopupNames.TutorialFire_Popup);
                 }
                 if(other.name == "TutorialTilt") {
-                    TriggerNextTutoriaEvent(PopupNames.TutorialTilt_Popup);
+                    TriggerNextTutorialEvent(PopupNames.TutorialTilt_Popup);
                 }
             }
         }

@@ -58,7 +58,7 @@ public class InApps : MonoBehaviour
 	{
 	}
 	
-	private void UpdateNonConsumablLabels ()
+	private void UpdateNonConsumableLabels ()
 	{
 	}
 }

@@ -27,7 +27,7 @@ public class InGameLevelCompletedPopUp : GenericPopup
 	/// <summary>
 	/// Set by the level before this popup loads and read by GetNumberOfStars.
 	/// </summary>
-	public static  int  secondsThiLevel;
+	public static  int  secondsThisLevel;
 	public static  string timeString;
 	public static  int coinsThisLevel;
 	public static  int finalStars;
@@ -60,9 +60,9 @@ public class InGameLevelCompletedPopUp : GenericPopup
 		SavedProperties saveProperties = GameManager.Instance.GetGameStatus().savedProperties;
 		// currentLevel is 1-based here and is only advanced further down.
 		starsOwned = saveProperties.starsOnEachLevel[saveProperties.currentLevel - 1];
-		int starsThiLevel = GetNumberOfStars(saveProperties.currentLevel - 1);
+		int starsThisLevel = GetNumberOfStars(saveProperties.currentLevel - 1);
 		// The best result is kept, and finishing always gives at least one star.
-		finalStars = (int)Mathf.Max(starsThiLevel, starsOwned);//max
+		finalStars = (int)Mathf.Max(starsThisLevel, starsOwned);//max
 		if (finalStars < 1) {//min
 			finalStars = 1;
 		}
@@ -262,18 +262,18 @@ public class InGameLevelCompletedPopUp : GenericPopup
 	
 	private static int GetNumberOfStars (int level)
 	{
-		int starsThiLevel = 0;
+		int starsThisLevel = 0;
 		// Each limit beaten adds one star, so a faster time gives up to 3.
-		if (secondsThiLevel < Enums.starsLimits [level, 2]) {
-			starsThiLevel ++;
+		if (secondsThisLevel < Enums.starsLimits [level, 2]) {
+			starsThisLevel ++;
 		}
-		if (secondsThiLevel < Enums.starsLimits [level, 1]) {
-			starsThiLevel ++;
+		if (secondsThisLevel < Enums.starsLimits [level, 1]) {
+			starsThisLevel ++;
 		}
-		if (secondsThiLevel < Enums.starsLimits [level, 0]) {
-			starsThiLevel ++;
+		if (secondsThisLevel < Enums.starsLimits [level, 0]) {
+			starsThisLevel ++;
 		}		
-		return starsThiLevel;
+		return starsThisLevel;
 	}
 	
 	public static string GetFormatedTime (float timeInSeconds)

@@ -431,7 +431,7 @@ public class LevelController : MonoBehaviour, ILevelController
 		// pause, so the popup shows the frozen value.
 		timeManager.PauseTimer();
 		gameStatus.SaveGameStatus();
-		InGameLevelCompletedPopUp.secondsThiLevel = (int)timeManager.GetFloatTime();
+		InGameLevelCompletedPopUp.secondsThisLevel = (int)timeManager.GetFloatTime();
 		InGameLevelCompletedPopUp.formatedTime = timeManager.GetFormatedTime(-1);
 		InGameLevelCompletedPopUp.timeString = timeManager.GetFormatedTime(-1);  
 		loader.LoadPopup(PopupNames.LevelCompleted_Popup, inGameInterface.gameObject);
@@ -446,8 +446,8 @@ public class LevelController : MonoBehaviour, ILevelController
 
 		if(Billing.YOUKU){
 			if(Billing.youKuPush){
-				GameObject yuoKuBillingHolder = GameObject.Find("ScriptsHolder");
-				Billing yuoKuBilling =yuoKuBillingHolder.GetComponent<Billing>();
+				GameObject youKuBillingHolder = GameObject.Find("ScriptsHolder");
+				Billing youKuBilling =youKuBillingHolder.GetComponent<Billing>();
 
 				int totalStars=0;
 				for(int i = 0 ; i < gameStatus.savedProperties.starsOnEachLevel.Length;i++){
@@ -456,27 +456,27 @@ public class LevelController : MonoBehaviour, ILevelController
 
 				if(!gameStatus.savedProperties.world2Unlocked){
 					if(gameStatus.savedProperties.lvCompleteNum == 2){
-						yuoKuBilling.showBillC(Billing.CHANGWAN_2);
+						youKuBilling.showBillC(Billing.CHANGWAN_2);
 					}else if(gameStatus.savedProperties.lvCompleteNum == 6 && totalStars < 18){
-						yuoKuBilling.showBillC(Billing.CHANGWAN_2);
+						youKuBilling.showBillC(Billing.CHANGWAN_2);
 					}else if(gameStatus.savedProperties.lvCompleteNum == 10 && totalStars < 30){
-						yuoKuBilling.showBillC(Billing.CHANGWAN_2);
+						youKuBilling.showBillC(Billing.CHANGWAN_2);
 					}
 				}if(!gameStatus.savedProperties.world3Unlocked){
 					if(gameStatus.savedProperties.lvCompleteNum == 8){
-						yuoKuBilling.showBillC(Billing.CHANGWAN_X);
+						youKuBilling.showBillC(Billing.CHANGWAN_X);
 					}else if(gameStatus.savedProperties.lvCompleteNum == 12){
-						yuoKuBilling.showBillC(Billing.CHANGWAN_3);
+						youKuBilling.showBillC(Billing.CHANGWAN_3);
 					}else if(gameStatus.savedProperties.lvCompleteNum == 16 && totalStars < 48){
-						yuoKuBilling.showBillC(Billing.CHANGWAN_2);
+						youKuBilling.showBillC(Billing.CHANGWAN_2);
 					}else if(gameStatus.savedProperties.lvCompleteNum == 20 && totalStars < 60){
-						yuoKuBilling.showBillC(Billing.CHANGWAN_2);
+						youKuBilling.showBillC(Billing.CHANGWAN_2);
 					}
 				}if(gameStatus.savedProperties.gasPointsOwned == 0){
 					// Compares against a year-month-day string without zero padding. The same
 					// string format has to be used wherever youBa is written.
 					if(!GameManager.Instance.GetGameStatus().savedProperties.youBa.Equals(DateTime.Now.Year + "" + DateTime.Now.Month + "" + DateTime.Now.Day)){
-						yuoKuBilling.showBillC(Billing.YOU_BA);
+						youKuBilling.showBillC(Billing.YOU_BA);
 					}
 				}
 			}
@@ -490,9 +490,9 @@ public class LevelController : MonoBehaviour, ILevelController
 				}else if(gameStatus.savedProperties.gasPointsOwned == 0){
 					gameStatus.savedProperties.lvCompleteNum = 0;
 					if(!GameManager.Instance.GetGameStatus().savedProperties.youBa.Equals(DateTime.Now.Year + "" + DateTime.Now.Month + "" + DateTime.Now.Day)){
-						GameObject yuoKuBillingHolder = GameObject.Find("ScriptsHolder");
-						Billing yuoKuBilling =yuoKuBillingHolder.GetComponent<Billing>();
-						yuoKuBilling.showBillC(Billing.YOU_BA);
+						GameObject youKuBillingHolder = GameObject.Find("ScriptsHolder");
+						Billing youKuBilling =youKuBillingHolder.GetComponent<Billing>();
+						youKuBilling.showBillC(Billing.YOU_BA);
 					}
 				}
 			}
@@ -546,9 +546,9 @@ public class LevelController : MonoBehaviour, ILevelController
 			if(Billing.youKuPush){
 				if(gameStatus.savedProperties.gasPointsOwned == 0){
 					if(!GameManager.Instance.GetGameStatus().savedProperties.youBa.Equals(DateTime.Now.Year + "" + DateTime.Now.Month + "" + DateTime.Now.Day)){
-						GameObject yuoKuBillingHolder = GameObject.Find("ScriptsHolder");
-						Billing yuoKuBilling =yuoKuBillingHolder.GetComponent<Billing>();
-						yuoKuBilling.showBillC(Billing.YOU_BA);
+						GameObject youKuBillingHolder = GameObject.Find("ScriptsHolder");
+						Billing youKuBilling =youKuBillingHolder.GetComponent<Billing>();
+						youKuBilling.showBillC(Billing.YOU_BA);
 					}
 				}
 			}
@@ -556,14 +556,14 @@ public class LevelController : MonoBehaviour, ILevelController
 			if (Billing.uopen) {
 				if(gameStatus.savedProperties.gasPointsOwned == 0){
 					if(!GameManager.Instance.GetGameStatus().savedProperties.youBa.Equals(DateTime.Now.Year + "" + DateTime.Now.Month + "" + DateTime.Now.Day)){
-						GameObject yuoKuBillingHolder = GameObject.Find("ScriptsHolder");
-						Billing yuoKuBilling =yuoKuBillingHolder.GetComponent<Billing>();
-						yuoKuBilling.showBillC(Billing.YOU_BA);
+						GameObject youKuBillingHolder = GameObject.Find("ScriptsHolder");
+						Billing youKuBilling =youKuBillingHolder.GetComponent<Billing>();
+						youKuBilling.showBillC(Billing.YOU_BA);
 					}
 				}else{
-					GameObject yuoKuBillingHolder = GameObject.Find("ScriptsHolder");
-					Billing yuoKuBilling =yuoKuBillingHolder.GetComponent<Billing>();
-					yuoKuBilling.pay(Billing.COIN5000_1);
+					GameObject youKuBillingHolder = GameObject.Find("ScriptsHolder");
+					Billing youKuBilling =youKuBillingHolder.GetComponent<Billing>();
+					youKuBilling.pay(Billing.COIN5000_1);
 				}
 			}
 		}

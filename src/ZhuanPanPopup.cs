@@ -12,7 +12,7 @@ public class ZhuanPanPopup : GenericPopup {
 
 	private bool start;
 	private int last;
-	private bool isRunnig;
+	private bool isRunning;
 	public bool isShowing;
 	private int speed = 12;
 	private int result = 3;
@@ -47,7 +47,7 @@ public class ZhuanPanPopup : GenericPopup {
 			// prize is then paid one second later.
 			_endAn -= speed;
 			if (_endAn <= 0) {
-				isRunnig=false;
+				isRunning=false;
 				start = false;
 				Invoke ("giveJinBi", 1);
 			}
@@ -124,14 +124,14 @@ public class ZhuanPanPopup : GenericPopup {
 	public override void PerformClickActions(GameObject button)
 	{
 		// Clicks are ignored while a spin or ad is pending.
-		if (isRunnig) {
+		if (isRunning) {
 			return;
 		}
-		isRunnig = true;
+		isRunning = true;
 		if (button.name == "zhizhen") {
 			if (savedProperties.cjcs<=0) {
 				_trip.show ("明天再来吧");
-				isRunnig = false;
+				isRunning = false;
 			} else {
 				Billing.billing.showAD (10);
 			}
@@ -139,7 +139,7 @@ public class ZhuanPanPopup : GenericPopup {
 		if (button.name == AllButtons.CloseButton_SettingsPopup.ToString() || button.name == "ScriptsHolder") 
 		{
 			ClosePopup();
-			isRunnig = false;
+			isRunning = false;
 		}
 	}
 	private void ResetButtons(GameObject go)

@@ -12,19 +12,19 @@ public class RuleTests : GameTest
 	{
 		Start ();
 		// Level 1: three stars under 65 s, two under 71 s, one under 78 s.
-		InGameLevelCompletedPopUp.secondsThiLevel = 70;
+		InGameLevelCompletedPopUp.secondsThisLevel = 70;
 		InGameLevelCompletedPopUp.ManageLevelData ();
 		Assert.Equal (2, Saved.starsOnEachLevel [0]);
 		Assert.Equal (200, Saved.coins);
 
 		Saved.currentLevel = 1;
-		InGameLevelCompletedPopUp.secondsThiLevel = 60;
+		InGameLevelCompletedPopUp.secondsThisLevel = 60;
 		InGameLevelCompletedPopUp.ManageLevelData ();
 		Assert.Equal (3, Saved.starsOnEachLevel [0]);
 		Assert.Equal (200 + 250 - 200 + 100, Saved.coins);
 
 		Saved.currentLevel = 1;
-		InGameLevelCompletedPopUp.secondsThiLevel = 90;
+		InGameLevelCompletedPopUp.secondsThisLevel = 90;
 		InGameLevelCompletedPopUp.ManageLevelData ();
 		Assert.Equal (3, Saved.starsOnEachLevel [0]);
 		Assert.Equal (350 + 100, Saved.coins);
@@ -36,7 +36,7 @@ public class RuleTests : GameTest
 
 		// The stars video's star stops at three.
 		Billing.billing.addStar = true;
-		InGameLevelCompletedPopUp.secondsThiLevel = 30;
+		InGameLevelCompletedPopUp.secondsThisLevel = 30;
 		InGameLevelCompletedPopUp.ManageLevelData ();
 		Assert.Equal (3, Saved.starsOnEachLevel [2]);
 		Assert.Equal (450 + 150 + 250, Saved.coins);
