@@ -46,7 +46,7 @@ public class LevelSelectController : GenericInterfaceController
 		if (savedProperties.currentCar >= 3)
 			savedProperties.currentCar = 2;
 		
-		// Must run before the loop, which reads starsOnEachWorld and calls CheckIfWorldIsUnlocked.
+		// Must run before the loop, which reads starsOnEachWorld and calls CheckIfWorldIsLocked.
 		CountingStars();
 
 		// init levels
@@ -60,7 +60,7 @@ public class LevelSelectController : GenericInterfaceController
 
 			levels[w].gameObject.SetActive(false);
 
-			bool starLocked = CheckIfWorldIsUnlocked(w);
+			bool starLocked = CheckIfWorldIsLocked(w);
 			Debug.Log("starLocked=" + starLocked + " " + w);
 			
 			// levelsDone counts across all worlds; with 14 done, world 1 gets 14 - 10 = 4 and
@@ -184,9 +184,8 @@ public class LevelSelectController : GenericInterfaceController
 		// from it.
 		savedProperties.currentCar	= currentWorld;
 
-		// The name reads as "unlocked" but the method returns true when the world is locked, so
-		// the locker panel shows only then.
-		if (CheckIfWorldIsUnlocked(currentWorld))
+		// The locker panel shows only over a locked world.
+		if (CheckIfWorldIsLocked(currentWorld))
 			locker.Initialize(currentWorld);
 		
 		else
@@ -271,7 +270,7 @@ public class LevelSelectController : GenericInterfaceController
 	/// Returns true when locked: a later world whose previous world has fewer than 30 stars and
 	/// that has not been unlocked by purchase. World 0 is never locked.
 	/// </summary>
-	private bool CheckIfWorldIsUnlocked (int currentWorld)
+	private bool CheckIfWorldIsLocked (int currentWorld)
 	{
 		bool locked		= false;
 

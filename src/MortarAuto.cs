@@ -27,10 +27,10 @@ public class MortarAuto : MonoBehaviour
 			}
 		}
 		Missile = Resources.Load("Bullet/MortarAuto") as GameObject;
-		StartCoroutine(InstantiateLaserRay());
+		StartCoroutine(InstantiateMortar());
 	}
 
-	IEnumerator InstantiateLaserRay()
+	IEnumerator InstantiateMortar()
 	{
 
 		// The distance is taken after the wait, so the check uses where the car is when it fires.
@@ -58,6 +58,6 @@ public class MortarAuto : MonoBehaviour
 
 
 		// Repeats forever, one attempt per delayTime, whether or not it fired.
-		StartCoroutine(InstantiateLaserRay());
+		StartCoroutine(InstantiateMortar());
 	}
 }

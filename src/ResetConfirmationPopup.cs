@@ -22,16 +22,16 @@ public class ResetConfirmationPopup : GenericPopup
 		{
 			// These are read before DeleteAll, because after it the values come from fresh
 			// defaults.
-			var temp=GameManager.Instance.GetGameStatus().savedProperties.soundOn;
-			var temp1=GameManager.Instance.GetGameStatus().savedProperties.musicOn;
-			bool temp2 = GameManager.Instance.GetGameStatus ().savedProperties.hasBoughtSomething;
+			var soundOn=GameManager.Instance.GetGameStatus().savedProperties.soundOn;
+			var musicOn=GameManager.Instance.GetGameStatus().savedProperties.musicOn;
+			bool hasBoughtSomething = GameManager.Instance.GetGameStatus ().savedProperties.hasBoughtSomething;
 			PlayerPrefs.DeleteAll();
 			// The in-memory status is replaced with defaults, the kept flags are restored, and the
 			// result is saved.
 			GameManager.Instance.GetGameStatus().LoadGameStatus(new SavedProperties());
-			GameManager.Instance.GetGameStatus().savedProperties.soundOn=temp;
-			GameManager.Instance.GetGameStatus().savedProperties.musicOn=temp1;
-			GameManager.Instance.GetGameStatus().savedProperties.hasBoughtSomething = temp2;
+			GameManager.Instance.GetGameStatus().savedProperties.soundOn=soundOn;
+			GameManager.Instance.GetGameStatus().savedProperties.musicOn=musicOn;
+			GameManager.Instance.GetGameStatus().savedProperties.hasBoughtSomething = hasBoughtSomething;
 			GameManager.Instance.GetGameStatus().SaveGameStatus();
 		}
 		ClosePopup();
