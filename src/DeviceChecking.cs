@@ -63,10 +63,8 @@ public class DeviceChecking : MonoBehaviour {
 
 	private bool HasHighEndGPU(){
 		var hasHighGPU = false;
-		hasHighGPU = false;
 		var deviceMemory = GetNumberFromString( SystemInfo.graphicsDeviceName );
 		if (deviceMemory <= 20) { deviceMemory = 10000; }
-		if (deviceMemory == 0) { deviceMemory = 0; }
 		if (SystemInfo.deviceType == DeviceType.Console || SystemInfo.deviceType == DeviceType.Desktop) { return true; }
 		if (SystemInfo.graphicsDeviceVendor.IndexOf( "Imagination" ) >= 0) { hasHighGPU = deviceMemory > 540; }
 		else if (SystemInfo.graphicsDeviceVendor.IndexOf( "Qualcom" ) >= 0) { hasHighGPU = deviceMemory > 205; }

@@ -62,7 +62,7 @@ public class InGameLevelCompletedPopUp : GenericPopup
 		starsOwned = saveProperties.starsOnEachLevel[saveProperties.currentLevel - 1];
 		int starsThisLevel = GetNumberOfStars(saveProperties.currentLevel - 1);
 		// The best result is kept, and finishing always gives at least one star.
-		finalStars = (int)Mathf.Max(starsThisLevel, starsOwned);//max
+		finalStars = Mathf.Max(starsThisLevel, starsOwned);//max
 		if (finalStars < 1) {//min
 			finalStars = 1;
 		}

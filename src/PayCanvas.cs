@@ -106,9 +106,7 @@ public class PayCanvas : MonoBehaviour {
 
         if (_id == 13)
         {
-            // Casting to UnityEngine.Object uses Unity's equality, which also treats a destroyed
-            // Billing as null.
-            if ((UnityEngine.Object)Billing.billing != (UnityEngine.Object)null && Billing.billing.getAdFlag(9))
+            if (Billing.billing != null && Billing.billing.getAdFlag(9))
             {
                 videoFuHuoBtn.SetActive(true);
             } 

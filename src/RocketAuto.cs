@@ -40,7 +40,6 @@ public class RocketAuto : MonoBehaviour {
 		float distancebetweenRocketAndCar = transform.position.z - playerGo.transform.position.z;
 		if(!LevelController.stopCar && distancebetweenRocketAndCar < 200f && distancebetweenRocketAndCar > 0)
 		{
-			Vector3 direction = transform.right;
 			GameObject bullet = PoolingScript.current.GetRocketAutoObject();
 			bullet.transform.position = transform.position;
 			bullet.transform.rotation = transform.rotation;

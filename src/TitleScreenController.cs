@@ -154,9 +154,7 @@ public class TitleScreenController : GenericInterfaceController
 		if (button.name == AllButtons.BackButton_TitleScreen.ToString () || button.name == "ScriptsHolder") {
 			// On these carriers the exit goes through billing instead of the game's own popup.
 			if (Billing.CMCC || Billing.UNICOM) {
-				GameObject bor2 = GameObject.Find ("ScriptsHolder");
-				Billing bill2 = bor2.GetComponent<Billing> ();
-				bill2.exit ();
+				bill.exit ();
 			} else {
 				LoadPopup (PopupNames.ExitConfirmation_Popup);
 			}
