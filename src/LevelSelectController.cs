@@ -240,9 +240,8 @@ public class LevelSelectController : GenericInterfaceController
 			// foreach level in world
 			for (int j = 0; j < levelsPerWorld; j++)
 			{
-				// Uses a literal 10 rather than levelsPerWorld; both must change together.
-				starsOnEachWorld[i] += savedProperties.starsOnEachLevel[i * 10 + j];
-				if (savedProperties.starsOnEachLevel[i * 10 + j] == 3)
+				starsOnEachWorld[i] += savedProperties.starsOnEachLevel[i * levelsPerWorld + j];
+				if (savedProperties.starsOnEachLevel[i * levelsPerWorld + j] == 3)
 				{
 					numOfPerfectLevels++;
 				}

@@ -204,17 +204,17 @@ public class ShopController : GenericInterfaceController
 
         private void DoFreeAction(int currentFreeAction)
         {
-		if (currentFreeAction == 0) {
+		if (currentFreeAction == (int)FreeStuff.fbShare) {
 			FacebookPost.waitingTime = otherFreeStuff.waitingTime;
 			FacebookPost.PostIt ();
-		} else if (currentFreeAction == 3) {
+		} else if (currentFreeAction == (int)FreeStuff.follow) {
 			otherFreeStuff.FollowUs ();
 
-		} else if (currentFreeAction == 1) {
+		} else if (currentFreeAction == (int)FreeStuff.like) {
 			otherFreeStuff.LikeUs ();	
-		} else if (currentFreeAction == 2) {
+		} else if (currentFreeAction == (int)FreeStuff.tweet) {
 			otherFreeStuff.TweetIt ();
-		} else if (currentFreeAction == 4) {
+		} else if (currentFreeAction == (int)FreeStuff.videoAd) {
 			Debug.Log ("video ad");
 		} else {
 			Debug.Log ("something else!!!!!!!!!!!!!" + currentFreeAction);
