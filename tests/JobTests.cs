@@ -7,7 +7,7 @@ using Xunit;
 public class JobTests : GameTest
 {
 	[Fact]
-	public void Job01_Start_goes_from_splash_and_preloader_to_the_title_with_saved_progress_language_and_quality ()
+	public void Start_goes_from_splash_and_preloader_to_the_title_with_saved_progress_language_and_quality ()
 	{
 		Host.frameLength = 0.05f;
 		PlayerPrefs.DeleteAll ();
@@ -26,7 +26,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_Title_opens_the_story_once_then_level_select_settings_and_exits_through_billing ()
+	public void Title_opens_the_story_once_then_level_select_settings_and_exits_through_billing ()
 	{
 		Start ();
 		Tap ("PlayButton_TitleScreen");
@@ -45,7 +45,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_Story_shows_its_text_and_continues_to_level_select ()
+	public void Story_shows_its_text_and_continues_to_level_select ()
 	{
 		Start ();
 		Tap ("PlayButton_TitleScreen");
@@ -55,7 +55,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_Settings_toggle_relabel_and_save ()
+	public void Settings_toggle_relabel_and_save ()
 	{
 		Start ();
 		Tap ("SettingsButton_TitleScreen");
@@ -88,7 +88,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_Reset_wipes_progress_but_keeps_sound_music_and_purchase ()
+	public void Reset_wipes_progress_but_keeps_sound_music_and_purchase ()
 	{
 		Start (s => {
 			s.coins = 500;
@@ -111,7 +111,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_Level_select_shows_stars_locks_and_opens_the_garage_for_a_level ()
+	public void Level_select_shows_stars_locks_and_opens_the_garage_for_a_level ()
 	{
 		Start (s => {
 			s.storyWasShowed = true;
@@ -140,7 +140,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_Garage_upgrade_is_paid_shown_and_saved_or_refused_without_coins ()
+	public void Garage_upgrade_is_paid_shown_and_saved_or_refused_without_coins ()
 	{
 		Start (s => {
 			s.storyWasShowed = true;
@@ -170,7 +170,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_Garage_play_needs_gas_and_a_level_spends_a_unit_except_on_a_YouBa_day ()
+	public void Garage_play_needs_gas_and_a_level_spends_a_unit_except_on_a_YouBa_day ()
 	{
 		StartLevel (2, s => s.gasPointsOwned = 1);
 		Assert.Equal (0, Stored.gasPointsOwned);
@@ -189,7 +189,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_Garage_offers_the_rate_popup_after_enough_levels ()
+	public void Garage_offers_the_rate_popup_after_enough_levels ()
 	{
 		Start (s => {
 			s.storyWasShowed = true;
@@ -205,7 +205,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_Refill_pays_coins_for_the_gas_the_tank_lacks ()
+	public void Refill_pays_coins_for_the_gas_the_tank_lacks ()
 	{
 		Start (s => {
 			s.storyWasShowed = true;
@@ -228,7 +228,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_Level_counts_down_then_times_drives_and_shoots_an_obstacle_down ()
+	public void Level_counts_down_then_times_drives_and_shoots_an_obstacle_down ()
 	{
 		Start (s => s.storyWasShowed = true);
 		Tap ("PlayButton_TitleScreen");
@@ -264,7 +264,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_Enemy_rockets_and_mortars_hurt_the_shield_first ()
+	public void Enemy_rockets_and_mortars_hurt_the_shield_first ()
 	{
 		StartLevel (2, s => s.currentArmor [0] = 1);
 		Assert.Equal (50f, LevelController.carShield);
@@ -274,7 +274,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_Finish_completes_the_level_with_stars_coins_gas_and_progress ()
+	public void Finish_completes_the_level_with_stars_coins_gas_and_progress ()
 	{
 		StartLevel (2, s => s.coins = 0);
 		Assert.Equal (4, Stored.gasPointsOwned);
@@ -291,7 +291,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_Car_lost_when_the_revive_is_refused_and_the_level_retried ()
+	public void Car_lost_when_the_revive_is_refused_and_the_level_retried ()
 	{
 		StartLevel (2);
 		LevelController.carLife = 5;
@@ -310,7 +310,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_Pause_resumes_restarts_or_goes_to_the_garage ()
+	public void Pause_resumes_restarts_or_goes_to_the_garage ()
 	{
 		StartLevel (2);
 		Tap ("PauseButton_InGameInterface");
@@ -332,7 +332,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_Shop_packs_pay_only_when_paid_free_coins_reward_and_back_returns ()
+	public void Shop_packs_pay_only_when_paid_free_coins_reward_and_back_returns ()
 	{
 		Start (s => s.storyWasShowed = true);
 		Tap ("PlayButton_TitleScreen");
@@ -354,7 +354,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_Prize_wheel_spends_a_daily_spin_and_pays_a_prize ()
+	public void Prize_wheel_spends_a_daily_spin_and_pays_a_prize ()
 	{
 		Start ();
 		Tap ("zhuanpan");
@@ -366,7 +366,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_Ads_count_as_watched_and_reward ()
+	public void Ads_count_as_watched_and_reward ()
 	{
 		Start (s => {
 			s.storyWasShowed = true;
@@ -411,7 +411,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_Achievements_reach_the_social_platform ()
+	public void Achievements_reach_the_social_platform ()
 	{
 		Recorder recorder = new Recorder ();
 		Start (s => {
