@@ -4,10 +4,6 @@ using UnityEngine;
 public class Countdown : MonoBehaviour {
 	public bool animComplete;
 	
-	public Countdown(){
-		
-	}
-
 	private void  AnimationCompleteComplete (){
 
 		Debug.Log ("casASA");

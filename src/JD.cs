@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class JD : MonoBehaviour {
 
-	public JD(){
-		
-	}
-
 	// Use this for initialization
 	void Start () {
 	}
